@@ -57,6 +57,18 @@ namespace ValteNex{
 		}
 
 		/// <summary>
+		/// Parses a string to a bool like Parse(s), but tells an empty or unknown text from "false".
+		/// </summary>
+		/// <param name="returnOnEmpty">returned if the string is null or blank</param>
+		/// <param name="returnOnFail">returned if the string is no known bool text</param>
+		public static bool Parse(string s, bool returnOnEmpty, bool returnOnFail){
+			if(s == null || s.Trim().Length == 0) return returnOnEmpty;
+			if(ToString(s) == bool.TrueString) return true;
+			if(System.Array.IndexOf(new string[]{"0", "falsch", "false", "nein", "no", "n"}, s.ToLower()) >= 0) return false;
+			return returnOnFail;
+		}
+
+		/// <summary>
 		/// Converts an object to a sting representation of a bool.
 		/// If not convertable, false is returned.
 		/// </summary>

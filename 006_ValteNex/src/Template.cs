@@ -121,14 +121,14 @@ namespace ValteNex{
 					case "double2":return Double.ToString(Double.Parse(s), 2);
 					case "double1":return Double.ToString(Double.Parse(s), 1);
 					case "double3":return Double.ToString(Double.Parse(s), 3);
-					case "round1":return Math.Round(Double.Parse(s), 1).ToString();
-					case "round2":return Math.Round(Double.Parse(s), 2).ToString();
-					case "round3":return Math.Round(Double.Parse(s), 3).ToString();
+					case "round1":return System.Math.Round(Double.Parse(s), 1).ToString();
+					case "round2":return System.Math.Round(Double.Parse(s), 2).ToString();
+					case "round3":return System.Math.Round(Double.Parse(s), 3).ToString();
 					case "val": return Double.Extract(s, 0).ToString();
 					case "++val": return (Double.Extract(s, 0)+1).ToString();
 					case "--val": return (Int.Extract(s, 0)-1).ToString();
 				}
-				return String.Format("{0," + format + "}", s);
+				return string.Format("{0," + format + "}", s);
 			}catch(Exception e){
 				Console.WriteLine(e.Message + "\n" + e.StackTrace);
 				return "[#ERROR: Param=\"" + s + "\" Format=\"" + format + "\" Error=\"" + e.Message + "\"]";

@@ -59,10 +59,26 @@ namespace ValteNex.Collections{
 			if(value == this) throw new Exception("Cant be my own Neighbour");
 			if(value == parentNode) throw new Exception("Node is already my parentNode");
 			nextNode = value;
+			if(value != null && parentNode != null && parentNode.lastChildNode == this) parentNode.lastChildNode = value;
 			if(value != null){
 				value.SetParent(parentNode);
 				value.UpdatePath();
 			}
+		}
+		
+		protected virtual AbstractNestedHashtable GetNextNode() {return GetNeighbour();}
+		protected virtual void SetNextNode(AbstractNestedHashtable value) {SetNeighbour(value);}
+		protected virtual AbstractNestedHashtable GetPreviousNode(){
+			if(parentNode == null || parentNode.firstChildNode == this) return null;
+			AbstractNestedHashtable node = parentNode.firstChildNode;
+			while(node != null && node.nextNode != this) node = node.nextNode;
+			return node;
+		}
+		protected virtual void SetPreviousNode(AbstractNestedHashtable value){
+			AbstractNestedHashtable previous = GetPreviousNode();
+			if(previous != null) previous.SetNeighbour(value);
+			else if(parentNode != null) parentNode.firstChildNode = value;
+			value.SetNeighbour(this);
 		}
 		
 		protected virtual AbstractNestedHashtable GetFirstChild() {return firstChildNode;}

@@ -2,7 +2,7 @@ using System;
 namespace ValteNex.Geometry{
 	public class Geometry{
 		public static double VectorLength(Vector a){
-			return Math.Sqrt(a.X*a.X + a.Y*a.Y);
+			return System.Math.Sqrt(a.X*a.X + a.Y*a.Y);
 		}
 		
 		public static Vector NormalizeVecotor(Vector a){
@@ -40,7 +40,7 @@ namespace ValteNex.Geometry{
 				double dot2 = PointProduct(b, a, c);
 				if(dot2 > 0) return PointDistance(a, c);
 			}
-			return Math.Abs(dist);
+			return System.Math.Abs(dist);
 		}
 		public static bool SegmentsIntersect(Point a, Point b, Point c, Point d){
 			Vector ab = new Vector(a, b);

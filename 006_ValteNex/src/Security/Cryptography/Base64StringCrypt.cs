@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using ValteNex.Core.Security.Cryptography;
+using ValteNex.Security.Cryptography;
 
 namespace ValteNex.Security.Cryptography {
     

@@ -1,4 +1,4 @@
-using ValteNex.Core.Security.Cryptography;
+using ValteNex.Security.Cryptography;
 
 namespace ValteNex.Security.Cryptography
 {

@@ -1,5 +1,5 @@
 using System.Text;
-using ValteNex.Core.Security.Cryptography;
+using ValteNex.Security.Cryptography;
 
 namespace ValteNex.Security.Cryptography {
     /// <summary>
