@@ -44,9 +44,11 @@ namespace ValteNex.LateBoundOffice {
 
       internal object Call( string name, object arg ) { return InvokeMember( name, BindingFlags.InvokeMethod, new object[1] { arg } ); }
 
-      internal object Call( string name, object[] args ) { return InvokeMember( name, BindingFlags.InvokeMethod, args ); }
+      internal object Call( string name, params object[] args ) { return InvokeMember( name, BindingFlags.InvokeMethod, args ); }
 
       internal object GetProperty( string name ) { return InvokeMember( name, BindingFlags.GetProperty, null ); }
+
+      internal object GetProperty( string name, object index ) { return InvokeMember( name, BindingFlags.GetProperty, new object[1] { index } ); }
 
       internal void SetProperty( string name, object value ) { InvokeMember( name, BindingFlags.SetProperty, new object[1] { value } ); }
 
@@ -62,7 +64,7 @@ namespace ValteNex.LateBoundOffice {
       /// Same dispatch for a COM object not held as Target, used for child objects that get no
       /// wrapper of their own.
       /// </summary>
-      internal object InvokeMember( object target, string name, BindingFlags invokeAttr, object[] args ) { return target.GetType().InvokeMember( name, invokeAttr, null, target, args ); }
+      internal static object InvokeMember( object target, string name, BindingFlags invokeAttr, object[] args ) { return target.GetType().InvokeMember( name, invokeAttr, null, target, args ); }
 
       #endregion Methods
    }

@@ -10,7 +10,7 @@ namespace ValteNex.MindMapDocuments
 	/// Tree node for one mind-map entry; parent, neighbour and child links come from
 	/// AbstractNestedHashtable and are typed as Item here.
 	/// </summary>
-	public class Item : AbstractNestedHashtable
+	public class Item : NestedHashtable<Item>
 	{
 		private string					title			= null;
 		private ArrayList				paragraphs		= null;

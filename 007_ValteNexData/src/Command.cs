@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 
 namespace ValteNex.Data
 {
+	using DateTime = System.DateTime;
 	/// <summary>
 	/// Wraps an ADO.NET provider command. Text, timeout, type and row source are kept here, because
 	/// the provider command only exists once a connection or transaction has been assigned.

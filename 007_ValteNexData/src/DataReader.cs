@@ -4,6 +4,7 @@ using System;
 
 namespace ValteNex.Data
 {
+	using DateTime = System.DateTime;
 	/// <summary>
 	/// Reads each row into an object array. DBNull comes back as null, and the typed getters turn
 	/// null into 0, false or DateTime.MinValue.

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Drawing;
+using ValteNex.IO;
 
 namespace ValteNex.Text
 {
@@ -343,7 +344,7 @@ namespace ValteNex.Text
 			while (reader.Read(hexCode, 0, 2) > 0)
 			{
 				if (hexCode[0] == '\n' || hexCode[0] == '\r') {}
-				else memInput.WriteByte(System.Convert.ToByte(new String(hexCode), 16));
+				else memInput.WriteByte(System.Convert.ToByte(new string(hexCode), 16));
 			}
 			reader.Close();
 			memInput.Seek(0, SeekOrigin.Begin);

@@ -142,8 +142,8 @@ namespace ValteNex.Text {
 				}
 
 				Console.WriteLine("Copy from '"+tag+"' to '"+newTag+"'");
-				if (File.Exists(tag) && !File.Exists(newTag)) {
-					File.Copy(tag, newTag);
+				if (System.IO.File.Exists(tag) && !System.IO.File.Exists(newTag)) {
+					System.IO.File.Copy(tag, newTag);
 				}
 
 			}

@@ -47,6 +47,16 @@ namespace ValteNex.Text
 		/// <summary>
 		/// RTF embedded picture, with image description in the document body.
 		/// </summary>
-		Picture
+		Picture,
+
+		/// <summary>
+		/// A plain paragraph outside of any list.
+		/// </summary>
+		Normal,
+
+		/// <summary>
+		/// A paragraph that follows list items and still belongs to the bulleted block.
+		/// </summary>
+		BulletedParagraph
 	}
 }

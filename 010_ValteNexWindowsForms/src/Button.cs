@@ -35,6 +35,16 @@ namespace ValteNex.Windows.Forms
 						FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 						FlatAppearance.BorderSize = 0;
 						break;
+
+						case ButtonStyle.Gadget:
+						FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+						break;
+
+						case ButtonStyle.Transparent:
+						FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+						FlatAppearance.BorderSize = 0;
+						BackColor = System.Drawing.Color.Transparent;
+						break;
 				}
 			}
 		}

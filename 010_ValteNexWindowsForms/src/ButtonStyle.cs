@@ -8,5 +8,7 @@ namespace ValteNex.Windows.Forms
 		Default = 0,
 		Flat = 1,
 		Borderless = 2,
+		Gadget = 3,
+		Transparent = 4,
 	}
 }

@@ -112,8 +112,8 @@ namespace ValteNex.Windows.Forms
 			// if the user moves the pointer a specific amount away from 
 			// her starting (x,y)-coordinate, she 
 			// is in DragOver mode 
-			if (((Math.Abs(p.X - startPoint.X)) >= (SystemInformation.DragSize.Width / 2)) &&            
-				((Math.Abs(p.Y - startPoint.Y)) >= (SystemInformation.DragSize.Height / 2))) 
+			if (((System.Math.Abs(p.X - startPoint.X)) >= (SystemInformation.DragSize.Width / 2)) &&            
+				((System.Math.Abs(p.Y - startPoint.Y)) >= (SystemInformation.DragSize.Height / 2))) 
 			{
 				dragging = true;
 				// DoDragDrop blocks until the drop ends; dragging stops further moves from

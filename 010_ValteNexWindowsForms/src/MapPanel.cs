@@ -498,16 +498,16 @@ namespace  ValteNex.Windows.Forms
 			// so kann Math.Atan nicht verwendet werden
 			double angle = 1;
 			if (pD.X - pS.X != 0)
-				angle = Math.Atan((double)(pD.Y - pS.Y) / (double)(pD.X - pS.X) );
+				angle = System.Math.Atan((double)(pD.Y - pS.Y) / (double)(pD.X - pS.X) );
 
 			// Sin und Cos brauchen wir zum ermitteln der 
 			// Richtung, in welche die gezeichneteten Poligone betrachtet werden müssen.
-			int y1 = (int)(5*Math.Sin(angle));
+			int y1 = (int)(5*System.Math.Sin(angle));
 			// Example: a horizontal link gives angle 0, y1=0, x1=5, so the source end spans pS.Y+5
 			// to pS.Y-5.
-			int x1 = (int)(5*Math.Cos(angle));
-			int y2 = (int)(2*Math.Sin(angle));
-			int x2 = (int)(2*Math.Cos(angle));
+			int x1 = (int)(5*System.Math.Cos(angle));
+			int y2 = (int)(2*System.Math.Sin(angle));
+			int x2 = (int)(2*System.Math.Cos(angle));
 
 			// Punkte der gefüllten Polygon
 			Point[] p = new Point[5];

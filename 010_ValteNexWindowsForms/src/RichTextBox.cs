@@ -128,7 +128,7 @@ namespace ValteNex.Windows.Forms
 			rtf.Append(GetImageHeader(source, xDpi, yDpi));
 			// Each byte becomes two hex digits, so the picture text is twice the WMF size.
 			for(int i=0; i < buffer.Length; ++i)
-				rtf.Append(String.Format("{0:X2}", buffer[i]));
+				rtf.Append(string.Format("{0:X2}", buffer[i]));
 			rtf.Append("}");
 			return rtf.ToString();
 		}
@@ -139,13 +139,13 @@ namespace ValteNex.Windows.Forms
 			rtf += @"\picw";
 			// picw/pich are in hundredths of a millimetre, the goal sizes in twips; e.g. 96 pixels
 			// at 96 DPI give 2540 and 1440.
-			rtf += (int)Math.Round(image.Width * 2540 / xDpi);
+			rtf += (int)System.Math.Round(image.Width * 2540 / xDpi);
 			rtf += @"\pich";
-			rtf += (int)Math.Round(image.Height * 2540 / yDpi);
+			rtf += (int)System.Math.Round(image.Height * 2540 / yDpi);
 			rtf += @"\picwgoal";
-			rtf += (int)Math.Round(image.Width * 1440 / xDpi);
+			rtf += (int)System.Math.Round(image.Width * 1440 / xDpi);
 			rtf += @"\pichgoal";
-			rtf += (int)Math.Round(image.Height * 1440 / yDpi);
+			rtf += (int)System.Math.Round(image.Height * 1440 / yDpi);
 			rtf += " ";
 			return rtf;
 		}

@@ -24,7 +24,7 @@ namespace ValteNex.Windows.Forms
 			// The image list is created on first use and shared by every button.
 			if ( ImageList == null )
 			{
-				ImageList = new ImageList();
+				ImageList = new System.Windows.Forms.ImageList();
 			}
 
 			ImageList.Images.Add( System.Drawing.Image.FromFile(imageFile) );

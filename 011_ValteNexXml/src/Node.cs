@@ -5,8 +5,15 @@ namespace ValteNex.Xml
 	/// <summary>
 	/// Summary description for Node.
 	/// </summary>
-	public class Node : AbstractNestedHashtable
+	public class Node : NestedHashtable<Node>
 	{
+		public Node() { }
+
+		public Node( string name )
+		{
+			this.Name = name;
+		}
+
 		private string textData;
 		public string TextData { 
 			get

@@ -62,8 +62,8 @@ namespace ValteNex.Xml
 				// With no resolver, external DTDs and entities are not fetched while reading.
 				reader.XmlResolver = null;
 
-				String ns;
-				String tag;
+				string ns;
+				string tag;
 				Hashtable attribs = new Hashtable();
 
 				while ( reader.Read() )
@@ -126,7 +126,7 @@ namespace ValteNex.Xml
 			Read( lastUrl );
 		}
 
-		protected void StartElement( string namespaceUri, String name, Hashtable attribs ) {
+		protected void StartElement( string namespaceUri, string name, Hashtable attribs ) {
 			Node child = CreateNode();
 			child.Name = name;
 			child.TextData = "";
@@ -154,12 +154,12 @@ namespace ValteNex.Xml
 			currNode = currNode.Parent;
 		}
 
-		protected void TextData( String data ) {
+		protected void TextData( string data ) {
 			// Text and CDATA runs are appended, so "a", CDATA "b", "c" give "abc".
 			currNode.TextData += data;
 		}
 
-		protected void CharacterData( String data ) {
+		protected void CharacterData( string data ) {
 			currNode.TextData += data;
 		}
 

@@ -231,7 +231,7 @@ namespace MindMapDocument2Html
 		{
 			ObjectPropertyReader reader = new ObjectPropertyReader(item);
 			
-			String tmp = TplIndexItem;
+			string tmp = TplIndexItem;
 			
 			tmp = Template.Parse(tmp, reader, false);
 			
@@ -262,17 +262,17 @@ namespace MindMapDocument2Html
 		{
 			ObjectPropertyReader itemReader = new ObjectPropertyReader(item);
 			
-			String tmp = TplTitle;
+			string tmp = TplTitle;
 			
 			tmp = Template.Parse(tmp, itemReader);
 			
 			// paragraphs
-			ArrayList paragraphs = item.Paragraphs;
+			IList paragraphs = item.Paragraphs;
 			foreach(ItemParagraph paragraph in paragraphs)
 			{
 				ObjectPropertyReader paragraphReader = new ObjectPropertyReader(paragraph);
 				
-				String paragraphHtml = null;
+				string paragraphHtml = null;
 				
 				switch(paragraph.ItemParagraphClass)
 				{

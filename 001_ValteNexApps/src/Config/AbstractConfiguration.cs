@@ -160,7 +160,7 @@ namespace ValteNex.Apps.Config {
 			string fileName = GetConfigFilename();
 			Console.WriteLine("AbstractConfiguration::LoadFromFile(): " + fileName);
 			// A missing file leaves the document null; the first CreateNode creates it.
-			if (!File.Exists(fileName)) return;
+			if (!System.IO.File.Exists(fileName)) return;
 			this.changed = false;
 			this.file = new XmlDocument();
 			this.file.Read(fileName);

@@ -80,7 +80,7 @@ namespace ValteNex.Apps.Config
             }
         }
 
-        public static String GetSetting(string name)
+        public static string GetSetting(string name)
         {
             Node node = Instance.GetNode("/ApplicationState/Settings/" + name);
 

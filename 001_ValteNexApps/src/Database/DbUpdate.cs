@@ -38,7 +38,7 @@ namespace ValteNex.Apps.Database
 			string fn = GetUpdateFilename();
 
 			// A missing update file or a missing command section counts as success.
-			if (!File.Exists(fn))
+			if (!System.IO.File.Exists(fn))
 				return true;
 
 			int actDbVersion = GetVersion();

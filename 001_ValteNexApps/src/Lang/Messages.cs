@@ -242,8 +242,8 @@ namespace ValteNex.Apps.Lang {
 					TranslateTabControls((TabControl)ctrl, recursive);
 				else if (ctrl is ToolStrip)
 					TranslateToolStrip((ToolStrip)ctrl, recursive);
-				else if (ctrl is ListView)
-					TranslateListView((ListView)ctrl);
+				else if (ctrl is System.Windows.Forms.ListView)
+					TranslateListView((System.Windows.Forms.ListView)ctrl);
 				// Only the older ContextMenu is reached here; a ContextMenuStrip goes through
 				// TranslateContextMenuStrip.
 				if (ctrl.ContextMenu != null) TranslateContextMenu(ctrl.ContextMenu, recursive);
@@ -251,7 +251,7 @@ namespace ValteNex.Apps.Lang {
 			}
 		}
 
-		public void TranslateListView(ListView list) {
+		public void TranslateListView(System.Windows.Forms.ListView list) {
 			foreach (ColumnHeader header in list.Columns) {
 				header.Text = Get(header.Text);
 			}

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using ValteNex.Windows;
 using ValteNex.Windows.Forms;
 using ValteNex.Apps.UserFile;
-using ValteNex.Apps.Edit;
+using ValteNex.Apps.MindMapEditor.Controls;
 using ValteNex.MindMapDocuments;
 using ValteNex.TextEditors;
 
@@ -15,8 +15,8 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 	/// </summary>
 	public class DocumentEditPanel : UserControl
 	{
-		private ValteNex.Apps.Edit.TextEditor editor;
-		private ValteNex.Apps.MindMapEditor.MindMap mindMap;
+		private ValteNex.Apps.MindMapEditor.Controls.TextEditor editor;
+		private ValteNex.Apps.MindMapEditor.Controls.MindMap mindMap;
 		private System.ComponentModel.IContainer components = null;
 
 		public DocumentEditPanel()
@@ -44,7 +44,7 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			}
 		}
 
-		public ValteNex.Apps.MindMapEditor.MindMap MindMap
+		public ValteNex.Apps.MindMapEditor.Controls.MindMap MindMap
 		{
 			get
 			{
@@ -75,8 +75,8 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 
 		private void InitializeComponent()
 		{
-			this.mindMap = new ValteNex.Apps.MindMapEditor.MindMap();
-			this.editor = new ValteNex.Apps.Edit.TextEditor();
+			this.mindMap = new ValteNex.Apps.MindMapEditor.Controls.MindMap();
+			this.editor = new ValteNex.Apps.MindMapEditor.Controls.TextEditor();
 			this.SuspendLayout();
 			// 
 			// mindMap

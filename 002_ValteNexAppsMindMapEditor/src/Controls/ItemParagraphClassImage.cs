@@ -36,9 +36,9 @@ namespace ValteNex.Apps.MindMapEditor.Controls {
 			switch(c) {
 				case ItemParagraphClass.Text:				return 0;
 				case ItemParagraphClass.Code:				return 1;
-				case ItemParagraphClass.GeneralInformation:	return 2;
-				case ItemParagraphClass.Issue:				return 3;
-				case ItemParagraphClass.SpecialInformation:	return 4;
+				case ItemParagraphClass.Hint:	return 2;
+				case ItemParagraphClass.Question:				return 3;
+				case ItemParagraphClass.Warning:	return 4;
 			}
 
 			throw new System.Exception("unknown type");
@@ -51,9 +51,9 @@ namespace ValteNex.Apps.MindMapEditor.Controls {
 			switch(i) {
 				case 0:	return ItemParagraphClass.Text;
 				case 1:	return ItemParagraphClass.Code;
-				case 2:	return ItemParagraphClass.GeneralInformation;
-				case 3:	return ItemParagraphClass.Issue;
-				case 4:	return ItemParagraphClass.SpecialInformation;
+				case 2:	return ItemParagraphClass.Hint;
+				case 3:	return ItemParagraphClass.Question;
+				case 4:	return ItemParagraphClass.Warning;
 
 			}
 

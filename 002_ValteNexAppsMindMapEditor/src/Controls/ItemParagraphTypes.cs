@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ValteNex.Text;
 using ValteNex.TextEditors;
+using ParagraphType = ValteNex.TextEditors.ParagraphType;
 using ValteNex.MindMapDocuments;
 using ValteNex.IO;
 using ValteNex.Windows.Forms;
@@ -63,7 +64,7 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			{
 				case ItemParagraphClass.Text: return paragraphTypes[0];
 				case ItemParagraphClass.Code: return paragraphTypes[1];
-				case ItemParagraphClass.Idea: return paragraphTypes[2];
+				case ItemParagraphClass.Hint: return paragraphTypes[2];
 				case ItemParagraphClass.Question: return paragraphTypes[3];
 				case ItemParagraphClass.Warning: return paragraphTypes[4];
 				default:
@@ -81,7 +82,7 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			{
 				case "Text": return ItemParagraphClass.Text;
 				case "Code": return ItemParagraphClass.Code;
-				case "Idea": return ItemParagraphClass.Idea;
+				case "Idea": return ItemParagraphClass.Hint;
 				case "Question": return ItemParagraphClass.Question;
 				case "Warning": return ItemParagraphClass.Warning;
 			}

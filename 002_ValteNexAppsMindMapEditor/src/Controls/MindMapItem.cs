@@ -40,7 +40,7 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			{
 				ItemParagraph p		= new ValteNex.MindMapDocuments.ItemParagraph();
 				p.Text				= ed.Paragraph.Rtf;
-				p.TextType			= ValteNex.MindMapDocuments.TextType.ReachText;
+				p.TextType			= ValteNex.MindMapDocuments.TextType.RichText;
 				p.ItemParagraphClass	= ValteNex.Apps.MindMapEditor.Controls.ItemParagraphClassImage.Class(ed.SelectedImageIndex);
 
 				paragraphs.Add(p);

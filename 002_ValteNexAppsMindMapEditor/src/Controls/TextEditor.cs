@@ -83,7 +83,6 @@ namespace ValteNex.Apps.MindMapEditor.Controls {
 					case TextType.RichText:
 						tlp.Paragraph.RichText = p.Text;
 						break;
-					case TextType.Other:
 					default:
 						// Paragraphs loaded before the error stay in the editor and both controls
 						// stay in their previous enabled state.

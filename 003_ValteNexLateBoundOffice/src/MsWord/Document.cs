@@ -63,6 +63,10 @@ namespace ValteNex.LateBoundOffice.MsWord {
          Call( "SaveAs", fileName );
       }
 
+      public void SaveAs( Object fileName, Object fileFormat ) {
+         Call( "SaveAs", fileName, fileFormat );
+      }
+
 
       public void Close() { Call( "Close" ); }
 

@@ -27,8 +27,8 @@ namespace ValteNex.Apps.Database.Controls
 			get { return ConnectionStringSelectForm.currConnectionParams; }
 		}
 
-		private Button abort;
-		private Button ok;
+		private System.Windows.Forms.Button abort;
+		private System.Windows.Forms.Button ok;
 		private Panel buttons;
 		private ConnectionStringSelectWidget selector;
 
@@ -145,8 +145,8 @@ namespace ValteNex.Apps.Database.Controls
 		{
 			this.selector = new ValteNex.Apps.Database.Controls.ConnectionStringSelectWidget();
 			this.buttons = new Panel();
-			this.ok = new Button();
-			this.abort = new Button();
+			this.ok = new System.Windows.Forms.Button();
+			this.abort = new System.Windows.Forms.Button();
 			this.buttons.SuspendLayout();
 			this.SuspendLayout();
 			// 

@@ -71,15 +71,15 @@ namespace ValteNex.LateBoundOffice.MsWord.Tools {
             case "pntext":
                // Applies the bullet template only on the first list item in a row, so consecutive
                // items share one list.
-               if( lastTextType != ParagraphType.Listitem ) {
+               if( lastTextType != ParagraphType.ListItem ) {
                   selection.Range.ListFormat.ApplyListTemplate(
                      Application.Instance.ListGalleries.Item( WdListGalleryType.wdBulletGallery )
                      .ListTemplates.Item( 1 ) );
-                  lastTextType = ParagraphType.Listitem;
+                  lastTextType = ParagraphType.ListItem;
                }
                break;
             case "pard":
-               if( lastTextType == ParagraphType.Listitem ) {
+               if( lastTextType == ParagraphType.ListItem ) {
                   // On a paragraph reset after a list, numbering is removed so the following text
                   // is not bulleted.
                   selection.Range.ListFormat.RemoveNumbers( WdNumberType.wdNumberParagraph );
