@@ -29,10 +29,10 @@ namespace ValteNex.LateBoundOffice {
       #region Methods (9)
 
       /// <summary>
-      /// Releases the runtime callable wrapper once and clears the reference; calling a member
-      /// afterwards fails on the null target.
+      /// Releases the runtime callable wrapper once (only a COM object has one) and clears the
+      /// reference; calling a member afterwards fails on the null target.
       /// </summary>
-      internal void Release() { Marshal.ReleaseComObject( target ); target = null; }
+      internal void Release() { if( Marshal.IsComObject( target ) ) Marshal.ReleaseComObject( target ); target = null; }
 
 
       internal object Target {

@@ -32,9 +32,9 @@ namespace ValteNex.MiniWins
         {
             base.OnTextChanged(e);
 
-            // Height follows the line count: a two-line title with a 13-pixel font is 26 pixels
-            // tall.
-            this.Height = Text.Split('\n').Length * Font.Height;
+            // Height follows the line count: the label's preferred height for the text, so every
+            // line fits (Mono's Label draws no line that is cut).
+            this.Height = PreferredHeight;
 
             UpdateFormText();
         }

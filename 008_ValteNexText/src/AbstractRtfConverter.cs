@@ -338,7 +338,7 @@ namespace ValteNex.Text
 		/// <returns>Image builded from RTF source code chunk.</returns>
 		protected virtual Image ParseImageData(string imageData)
 		{
-			BufferedTextReader reader = new BufferedTextReader(new StringReader(imageData), 512);
+			BufferedTextReader reader = new BufferedTextReader(new StringReader(imageData.Replace("\r", "").Replace("\n", "")), 512);
 			MemoryStream memInput = new MemoryStream();
 			char[] hexCode = new char[2];
 			while (reader.Read(hexCode, 0, 2) > 0)

@@ -56,7 +56,8 @@ namespace ValteNex.TextEditors
 						// Parent is the TypeableParagraphEditor wrapper, not this box; the editor
 						// inserts and selects whole wrappers.
 						editor.AddParagraph(this.Parent);
-						e.Handled=true;
+						// Also drops the key's character, else Return leaves a line break here.
+						e.SuppressKeyPress=true;
 					}
 					break;
 				case Keys.Back:

@@ -199,22 +199,27 @@ namespace ValteNex.Windows.Forms
 			pen.Dispose();
 		}
 
-		protected override void OnActivated(EventArgs e)
+		protected override void OnVisibleChanged(EventArgs e)
 		{
-			ResizeToFitContentControl();
-			if(contentControl != null)
+			// Filled when shown, not on activation: Mono does not activate the pop-up when it
+			// is shown.
+			if(Visible)
 			{
-				// The content lives in this form only while it is active and is taken out on
-				// deactivation.
-				Controls.Add(contentControl);
-				contentControl.Dock = System.Windows.Forms.DockStyle.Fill;
-				// BringToFront makes the Fill-docked content lay out after the bottom button
-				// strip, so it gets only the remaining space.
-				contentControl.BringToFront();
+				ResizeToFitContentControl();
+				if(contentControl != null)
+				{
+					// The content lives in this form while it is shown and is taken out on
+					// deactivation.
+					Controls.Add(contentControl);
+					contentControl.Dock = System.Windows.Forms.DockStyle.Fill;
+					// BringToFront makes the Fill-docked content lay out after the bottom button
+					// strip, so it gets only the remaining space.
+					contentControl.BringToFront();
+				}
+
+				OnShow(e);
 			}
-			
-			OnShow(e);
-			base.OnActivated(e);
+			base.OnVisibleChanged(e);
 		}
 
 		protected override void OnDeactivate(EventArgs e)

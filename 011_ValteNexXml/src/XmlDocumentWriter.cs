@@ -44,8 +44,7 @@ namespace ValteNex.Xml
 			string value;
 			foreach ( string key in node.Keys )
 			{
-				// Values are written as they are, without escaping quotes or angle brackets.
-				writer.Write( " " + key + "=\"" + node[key].ToString() + "\"" );
+				writer.Write( " " + key + "=\"" + System.Security.SecurityElement.Escape( node[key].ToString() ) + "\"" );
 			}
 
 			writer.Write( ">" );

@@ -18,7 +18,7 @@ namespace MindMapDocument2Html
 		/// </summary>
 		public static int Main(string[] args)
 		{
-			var writer = new FileWriter();
+			var writer = new ValteNex.MindMapDocuments.Converter.Html.FileWriter();
 		
 			switch(args.Length)
 			{

@@ -218,7 +218,7 @@ namespace ValteNex.Apps.MindMapEditor.Dialogs {
 				if (!System.IO.File.Exists(cssStyleFile.Value))
 					{ StandardDialogs.ShowUserError("CSS-Style-File not found"); return; }
 			}
-			MindMapDocument2Html.FileWriter fileWriter = new MindMapDocument2Html.FileWriter();
+			ValteNex.MindMapDocuments.Converter.Html.FileWriter fileWriter = new ValteNex.MindMapDocuments.Converter.Html.FileWriter();
 				fileWriter.InputFile  = sourceDocument.Value;
 			fileWriter.OutputFile = outputFilename.Value;
 				// Images are written next to the output file, so a bare file name gives an empty
@@ -247,7 +247,13 @@ namespace ValteNex.Apps.MindMapEditor.Dialogs {
 					// for its type.
 					p.StartInfo.FileName = outputFilename.Value;
 					p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
-				p.Start();
+				try {
+				  p.Start();
+				} catch (System.ComponentModel.Win32Exception) {
+					// Mono opens no document through the shell (it only starts programs), so the
+					// file goes to the desktop's opener.
+					System.Diagnostics.Process.Start("xdg-open", "\"" + outputFilename.Value + "\"");
+				}
 			}
 		}
 	}

@@ -64,11 +64,15 @@ namespace ValteNex.LateBoundOffice.MsExcel
                     }
                 }
             }
-            // A null type means no Excel is registered on this machine.
-            Type excelType = Type.GetTypeFromProgID("Excel.Application");
-            if (excelType == null)
+            // CreateObject fails when no Excel is registered on this machine.
+            try
+            {
+                Target = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
+            }
+            catch (Exception)
+            {
                 throw new Exception("Cant find a Microsoft Excel Installation.\r\n(Failed to load Type 'Excel.Application')");
-            Target = Activator.CreateInstance(excelType);
+            }
             onceCreatedAppInstance = true;
         }
 

@@ -105,12 +105,11 @@ namespace ValteNex.LateBoundOffice.MsWord {
                   return;
             }
          }
-         // Word must be registered under this ProgID; otherwise the type is null and a descriptive
+         // Word must be registered under this ProgID; otherwise CreateObject throws and a descriptive
          // exception is thrown.
-         Type type = Type.GetTypeFromProgID( "Word.Application" );
-         if( type == null )
+         try { Target = Microsoft.VisualBasic.Interaction.CreateObject( "Word.Application" ); } catch( Exception ) { Target = null; }
+         if( Target == null )
             throw new Exception( "Cant find a Microsoft Word Installation.\r\n(Failed to load Type 'Word.Application')" );
-         Target = Activator.CreateInstance( type );
          // Set only after a successful start, so the first Application never tries to attach.
          onceCreatedAppInstance = true;
       }

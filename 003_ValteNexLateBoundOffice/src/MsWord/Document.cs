@@ -132,13 +132,69 @@ namespace ValteNex.LateBoundOffice.MsWord {
          else return null;
       }
 
-      private string[] GetWordDataSource( IDbCommand data ) { return null; }
+      /// <summary>
+      /// The rows as tab-separated paragraphs (field names first) of a new Word document, saved to
+      /// a temporary file; no query.
+      /// </summary>
+      private string[] GetWordDataSource( IDbCommand data ) {
+         string fileName = FileIO.FileSystem.GetTempFileName( ".doc" );
+         Document source = Application.Instance.Documents.Add();
+         foreach( string line in ReadRows( data, "\t" ) ) { Application.Instance.Selection.TypeText( line ); Application.Instance.Selection.TypeParagraph(); }
+         source.SaveAs( fileName );
+         source.Close();
+         source.Release();
+         return new string[] { fileName, "" };
+      }
 
 
-      private string[] GetCsvDataSource( IDbCommand data ) { return null; }
+      /// <summary>
+      /// The rows as a comma-separated file (field names first) in the temp folder; no query.
+      /// </summary>
+      private string[] GetCsvDataSource( IDbCommand data ) {
+         string fileName = FileIO.FileSystem.GetTempFileName( ".csv" );
+         System.IO.File.WriteAllLines( fileName, ReadRows( data, "," ), System.Text.Encoding.Default );
+         return new string[] { fileName, "" };
+      }
 
 
-      private string[] GetAccessDataSource( IDbCommand data ) { return null; }
+      /// <summary>
+      /// The Jet database file of the command's connection ("Data Source") and the command's text.
+      /// </summary>
+      private string[] GetAccessDataSource( IDbCommand data ) {
+         System.Data.Common.DbConnectionStringBuilder connection = new System.Data.Common.DbConnectionStringBuilder();
+         connection.ConnectionString = data.Connection.ConnectionString;
+         return new string[] { connection["Data Source"].ToString(), data.CommandText };
+      }
+
+
+      /// <summary>
+      /// Field names and rows of the command, a line each.
+      /// </summary>
+      private static string[] ReadRows( IDbCommand data, string separator ) {
+         System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+         using( IDataReader reader = data.ExecuteReader() ) {
+            string[] values = new string[ reader.FieldCount ];
+            for( int i = 0; i < values.Length; i ++ ) values[ i ] = reader.GetName( i );
+            lines.Add( JoinValues( values, separator ) );
+            while( reader.Read() ) {
+               for( int i = 0; i < values.Length; i ++ ) values[ i ] = Convert.ToString( reader.GetValue( i ) );
+               lines.Add( JoinValues( values, separator ) );
+            }
+         }
+         return lines.ToArray();
+      }
+
+
+      /// <summary>
+      /// A value holding the separator, a quote or a line break is quoted.
+      /// </summary>
+      private static string JoinValues( string[] values, string separator ) {
+         string[] quoted = new string[ values.Length ];
+         for( int i = 0; i < values.Length; i ++ )
+            quoted[ i ] = values[ i ].Contains( separator ) || values[ i ].IndexOfAny( new char[] { '"', '\r', '\n' } ) >= 0
+               ? "\"" + values[ i ].Replace( "\"", "\"\"" ) + "\"" : values[ i ];
+         return string.Join( separator, quoted );
+      }
 
 
 

@@ -19,9 +19,11 @@ namespace ValteNex.LateBoundOffice.OpenOffice
 	public class Document : LateBoundObject
 	{
 		private object component;
-		private Document(object component)
+		private object serviceManager;
+		private Document(object component, object serviceManager)
 		{
 			this.component = component;
+			this.serviceManager = serviceManager;
 		}
 		internal object XComponent
 		{
@@ -52,21 +54,27 @@ namespace ValteNex.LateBoundOffice.OpenOffice
 				fileName = PathConverter.Convert(fileName);
 			}
 
-			// The true argument makes a missing ProgID throw instead of returning null.
-			System.Type serviceManagerType = System.Type.GetTypeFromProgID("com.sun.star.ServiceManager", true);
-			object serviceManager = Activator.CreateInstance(serviceManagerType);
-			object desktop = InvokeMember(serviceManager, "createinstance", BindingFlags.InvokeMethod, new object[] { "com.sun.star.frame.Desktop" });
+			// CreateObject throws when the ProgID is missing.
+			object serviceManager = Microsoft.VisualBasic.Interaction.CreateObject("com.sun.star.ServiceManager");
+			object desktop = InvokeMember(serviceManager, "createInstance", BindingFlags.InvokeMethod, new object[] { "com.sun.star.frame.Desktop" });
+			object component = InvokeMember(desktop, "loadComponentFromURL", BindingFlags.InvokeMethod, new object[] { fileName, "_blank", 0, new object[0] });
 			
-			return null;
+			return new Document(component, serviceManager);
 		}
 		public void Save(string fileName)
 		{
+			InvokeMember(component, "storeAsURL", BindingFlags.InvokeMethod, new object[] { PathConverter.Convert(fileName), new object[0] });
 		}
 		public void SaveAs(string fileName, FilterName filterName)
 		{
+			object filter = InvokeMember(serviceManager, "Bridge_GetStruct", BindingFlags.InvokeMethod, new object[] { "com.sun.star.beans.PropertyValue" });
+			InvokeMember(filter, "Name", BindingFlags.SetProperty, new object[] { "FilterName" });
+			InvokeMember(filter, "Value", BindingFlags.SetProperty, new object[] { filterName == FilterName.Csv ? "Text - txt - csv (StarCalc)" : "Text" });
+			InvokeMember(component, "storeToURL", BindingFlags.InvokeMethod, new object[] { PathConverter.Convert(fileName), new object[] { filter } });
 		}
 		public void Close()
 		{
+			InvokeMember(component, "close", BindingFlags.InvokeMethod, new object[] { true });
 		}
 	}
 }

@@ -77,7 +77,7 @@ namespace ValteNex.Collections{
 		protected virtual void SetPreviousNode(AbstractNestedHashtable value){
 			AbstractNestedHashtable previous = GetPreviousNode();
 			if(previous != null) previous.SetNeighbour(value);
-			else if(parentNode != null) parentNode.firstChildNode = value;
+			else if(parentNode != null){ parentNode.firstChildNode = value; value.SetParent(parentNode); }
 			value.SetNeighbour(this);
 		}
 		

@@ -325,7 +325,7 @@ namespace ValteNex.Text.Converter {
 		protected virtual Image ParseImageData(string imageData) {
 
 			//get image data encoded as hex-string
-			BufferedTextReader r = new BufferedTextReader(new StringReader(imageData), 512);
+			BufferedTextReader r = new BufferedTextReader(new StringReader(imageData.Replace("\r", "").Replace("\n", "")), 512);
 			MemoryStream stream = new MemoryStream();
 			char[] digit = new char[2];
 			while (r.Read(digit, 0, 2) > 0) {

@@ -10,8 +10,8 @@ namespace ValteNex.LateBoundOffice.OpenOffice.Tools
 	{
 		public static string Convert(string fileName)
 		{
-			fileName = fileName.Replace("\\","/");
-			return "file:///" + fileName;
+			// An absolute, escaped URL: file:///C:/a%20b.xls on Windows, file:///tmp/a%20b.xls on Unix.
+			return new Uri(System.IO.Path.GetFullPath(fileName)).AbsoluteUri;
 		}
 	}
 }

@@ -20,6 +20,7 @@ namespace ValteNex.LateBoundOffice.OpenOffice.Tools
 			{
 				Document d = Document.Open(fileName);
 				d.SaveAs(tempFileName, FilterName.Csv);
+				d.Close();
 			}
 			catch (Exception e)
 			{
@@ -28,7 +29,7 @@ namespace ValteNex.LateBoundOffice.OpenOffice.Tools
 				throw e;
 			}
 
-			// Reached only if Open and SaveAs both returned without throwing.
+			// Reached only if Open, SaveAs and Close returned without throwing.
 			result = ValteNex.IO.File.ReadAllText(tempFileName);
 
 			try

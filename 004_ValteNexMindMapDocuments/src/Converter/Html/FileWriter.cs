@@ -19,6 +19,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 		private string inFile = null;
 		private string outFile = null;
 		private string styleFile = null;
+		private string imageBaseDir = null;
 		
 		private StreamWriter writer = null;
 		
@@ -160,6 +161,12 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 		{
 			get{ return styleFile; }
 			set{ styleFile = value; }
+		}
+		
+		public string ImageBaseDir
+		{
+			get{ return imageBaseDir; }
+			set{ imageBaseDir = value; }
 		}
 		
 		/// <summary>
@@ -308,7 +315,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 				switch(para.ItemParagraphClass)
 				{				
 					case ItemParagraphClass.Code:
-						itemParagraphTextTmpl = para.Html;
+						itemParagraphTextTmpl = para.GetHtml("<p>", "</p>", imageBaseDir);
 						// Each tab becomes four non-breaking spaces, so code indentation survives
 						// in HTML.
 						itemParagraphTextTmpl = itemParagraphTextTmpl.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
@@ -318,7 +325,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 						break;
 					
 					default:
-						itemParagraphTextTmpl = para.Html;
+						itemParagraphTextTmpl = para.GetHtml("<p>", "</p>", imageBaseDir);
 						itemParagraphTextTmpl = TplParagraph.Replace("{Html}", itemParagraphTextTmpl);
 						break;
 				}
@@ -327,7 +334,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 				
 				// Each pass scans all text built for this item so far, so images from earlier
 				// paragraphs get copied again.
-				ValteNex.Text.HtmlImagePathTranslator.CopyReferencedImages(Path.GetDirectoryName(inFile), Path.GetDirectoryName(outFile), text);
+				ValteNex.Text.HtmlImagePathTranslator.CopyReferencedImages(Path.GetDirectoryName(Path.GetFullPath(inFile)), Path.GetDirectoryName(Path.GetFullPath(outFile)), text);
 			}
 			
 			text += TplItemFoot;
