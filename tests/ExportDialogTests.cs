@@ -77,5 +77,20 @@ namespace ValteNex.Tests
 			for (int i = 0; i < 100 && !File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
 			Assert.Equal(output, File.ReadAllText(opened).Trim());
 		}
+
+		[Fact]
+		public void ExportMsWordChecksThenTypesDocument()
+		{
+			string output = CheckInputs(new ExportMsWord(), "Template-File not found");
+
+			// Word is the stand-in in bin/OfficeStandIns.dll; its SaveAs writes a paragraph a line
+			ExportMsWord.DefaultTemplateFile = Path.Combine(Res, "ExportMsWord.dot");
+			var dialog = new ExportMsWord { SourceFile = Path.Combine(Dir, "map.mmdoc"), OutputFile = output };
+			Assert.Equal("Output-Filename already exists. Overwrite?", Ok(dialog, DialogResult.Yes));
+			Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			string document = File.ReadAllText(output);
+			Assert.Contains("[Heading2] Child", document);
+			Assert.Contains("[Text] Plain and <b>bold</b> text.", document);
+		}
 	}
 }

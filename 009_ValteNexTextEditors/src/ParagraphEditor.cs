@@ -26,7 +26,15 @@ namespace ValteNex.TextEditors
 		public virtual string RichText
 		{
 			get{return base.Rtf;}
-			set{base.Rtf=value;}
+			set
+			{
+				// The closing \par ends the last line; Mono's RichTextBox would read it as one more,
+				// empty line (and write it back with its own), so the text grew on each load.
+				int end=value==null ? -1 : value.LastIndexOf(@"\par");
+				if(end>-1 && value.Substring(end+4).Trim()=="}")
+					value=value.Remove(end, 4);
+				base.Rtf=value;
+			}
 		}
 
 		public ITextEditor Editor

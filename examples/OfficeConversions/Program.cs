@@ -36,23 +36,23 @@ namespace OfficeConversions
 		}
 
 		// Opens the Word document, gives it the query's rows as mail merge data source and returns the
-		// document saved as text.
+		// document saved in Word's own format (the stand-in writes it as text, naming the data source).
 		private static string MailMerge(string wordFile, string connectionString, string query)
 		{
 			ValteNex.Data.Connection connection = new ValteNex.Data.Connection(connectionString);
 			connection.Open();
 			IDbCommand command = connection.CreateCommand();
 			command.CommandText = query;
-			string textFile = ValteNex.FileIO.FileSystem.GetTempFileName(".txt");
+			string savedFile = ValteNex.FileIO.FileSystem.GetTempFileName(".doc");
 			Application word = Application.Instance;
 			Document document = word.Documents.Open(wordFile);
 			document.MailMerge(command);
-			document.SaveAs(textFile, WdSaveFormat.wdFormatText);
+			document.SaveAs(savedFile);
 			document.Close();
 			word.Quit();
 			connection.Close();
-			string text = ValteNex.IO.File.ReadAllText(textFile);
-			System.IO.File.Delete(textFile);
+			string text = ValteNex.IO.File.ReadAllText(savedFile);
+			System.IO.File.Delete(savedFile);
 			return text;
 		}
 	}

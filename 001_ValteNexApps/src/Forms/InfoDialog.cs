@@ -242,9 +242,10 @@ namespace ValteNex.Apps.Forms
 		//---------------------------------------------------------
 		private void OkClick(object sender, System.EventArgs e)
 		{
-			// Hiding ends the modal ShowDialog loop. The form has no border or title bar, so this
-			// button is its visible way out.
-			this.Hide();
+			// Setting the result ends the modal ShowDialog loop and enables the owner again (under
+			// Mono, Hide leaves it disabled). The form has no border or title bar, so this button
+			// is its visible way out.
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void LicenseClick(object sender, System.EventArgs e)

@@ -73,6 +73,9 @@ namespace ValteNex.Apps.MindMapEditor.Controls {
 		}
 
 		void OnParentDockChanged(object sender,EventArgs e) {
+			// Mono leaves the right-anchored bar in place when a dock change resizes the parent
+			// before it is shown (the restored dock at start), so it is put at the right edge.
+			Left = Parent.ClientSize.Width - Width;
 			// Before the panel reaches a container there is no splitter to move.
 			if (splitter == null) return;
 			splitter.Dock = Parent.Dock;

@@ -1,0 +1,137 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using ValteNex.Apps.Config;
+using ValteNex.Apps.Forms;
+using ValteNex.Apps.MindMapEditor.Controls;
+using ValteNex.MindMapDocuments;
+using ValteNex.TextEditors;
+using Xunit;
+using TextEditor = ValteNex.Apps.MindMapEditor.Controls.TextEditor;
+
+namespace ValteNex.Tests
+{
+	public class EditorTests
+	{
+		static readonly string Dir = Path.Combine(Path.GetTempPath(), "EditorTests");
+
+		static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (c is T) return (T)c;
+				T inner = Find<T>(c);
+				if (inner != null) return inner;
+			}
+			return null;
+		}
+
+		/// <summary>Runs action while a timer answers the first message box (Mono's MessageBoxForm) with answer.</summary>
+		static DialogResult Answer(DialogResult answer, Func<DialogResult> action)
+		{
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += delegate {
+				foreach (Form box in System.Windows.Forms.Application.OpenForms)
+					if (box.GetType().Name == "MessageBoxForm") { box.DialogResult = answer; break; }
+			};
+			timer.Start();
+			try { return action(); } finally { timer.Stop(); }
+		}
+
+		[Fact]
+		public void MapWithChildAndTypedBoldParagraphsRoundTripsThroughTheEditorWithoutGrowth()
+		{
+			Directory.CreateDirectory(Dir);
+			string file1 = Path.Combine(Dir, "map1.mmdoc"), file2 = Path.Combine(Dir, "map2.mmdoc");
+			TextEditor editor = new TextEditor();
+			MindMap map = new MindMap();
+			map.Editor = editor;
+			MindMapItem root = new MindMapItem();
+			root.Location = new Point(10, 20);
+			root.Size = new Size(120, 80);
+			map.AddItem(root);
+			// Typed as a user does: title, bold text in a Code paragraph, Ctrl+Return's new paragraph.
+			editor.Title = "Root";
+			TypeableParagraphEditor first = (TypeableParagraphEditor)editor.Editor.Paragraphs[0];
+			first.Paragraph.Text = "Bold start";
+			first.Paragraph.SelectAll();
+			editor.Editor.ExecBold();
+			first.SelectedImageIndex = ItemParagraphClassImage.ImageIndex(ItemParagraphClass.Code);
+			editor.Editor.AddParagraph(first);
+			((TypeableParagraphEditor)editor.Editor.SelectedParagraph).Paragraph.Text = "plain second";
+			MindMapItem child = new MindMapItem();
+			child.Title = "Child";
+			child.Location = new Point(300, 40);
+			map.AddItem(child);
+			map.Connect(root, child);
+			Assert.Equal(DialogResult.OK, map.UserFileManager.SaveAs(file1));
+
+			map.Read(file1);
+			Assert.Single(map.Roots);
+			MindMapItem readRoot = (MindMapItem)map.Roots[0];
+			map.SelectControl(readRoot);
+			Assert.Equal("Root", editor.Title);
+			Assert.Equal(new Point(10, 20), readRoot.Location);
+			Assert.Equal(new Size(120, 80), readRoot.Size);
+			Assert.Equal(2, readRoot.Paragraphs.Count);
+			Assert.Equal(ItemParagraphClass.Code, ((ItemParagraph)readRoot.Paragraphs[0]).ItemParagraphClass);
+			Assert.Contains(@"\b Bold start", ((ItemParagraph)readRoot.Paragraphs[0]).Text);
+			Assert.Equal(ItemParagraphClass.Text, ((ItemParagraph)readRoot.Paragraphs[1]).ItemParagraphClass);
+			Assert.Equal(new[] { "Bold start", "plain second" },
+				new[] { ((TypeableParagraphEditor)editor.Editor.Paragraphs[0]).Paragraph.Text, ((TypeableParagraphEditor)editor.Editor.Paragraphs[1]).Paragraph.Text });
+			MindMapItem readChild = (MindMapItem)map.Controls[1];
+			Assert.Equal("Child", readChild.Title);
+			Assert.Equal(ValteNex.Windows.Forms.MapPanelMappingType.Default, map.GetMappingType(readRoot, readChild));
+			map.UserFileManager.SaveAs(file2);
+			Assert.Equal(File.ReadAllText(file1), File.ReadAllText(file2));
+
+			// New after a save asks nothing and empties the map; with changes Cancel keeps them, No drops them.
+			Assert.Equal(DialogResult.OK, map.UserFileManager.CreateNew());
+			Assert.Empty(map.Controls);
+			map.AddItem(new MindMapItem());
+			Assert.Equal(DialogResult.Cancel, Answer(DialogResult.Cancel, map.UserFileManager.Close));
+			Assert.Single(map.Controls);
+			Assert.Equal(DialogResult.OK, Answer(DialogResult.No, map.UserFileManager.Close));
+			Assert.Empty(map.Controls);
+		}
+
+		[Fact]
+		public void MainFormRestoresDocksAndStoresTheEditorState()
+		{
+			ApplicationStateInfo.AddSetting("EditorSize", "201x300");
+			ApplicationStateInfo.AddSetting("EditorDockStyle", "Right");
+			ValteNex.Apps.MindMapEditor.MainForm form = new ValteNex.Apps.MindMapEditor.MainForm();
+			TextEditor editor = Find<TextEditor>(form);
+			Assert.Equal(DockStyle.Right, editor.Dock);
+			Assert.Equal(201, editor.Width);
+			// The title bar with the dock buttons sits at the editor's right edge; its second button
+			// docks the editor at the bottom, the height taken from the width.
+			TextEditorTitleBar bar = Find<TextEditorTitleBar>(editor);
+			Assert.Equal(editor.ClientSize.Width, bar.Right);
+			form.Show();
+			((ValteNex.Windows.Forms.Button)bar.Controls[1]).PerformClick();
+			Assert.Equal(DockStyle.Bottom, editor.Dock);
+			Assert.Equal(201, editor.Height);
+			form.Close();
+			string state = Path.Combine(System.Windows.Forms.Application.UserAppDataPath, ValteNex.Windows.Forms.Application.ExeNameNoExtension + ".State.xml");
+			Assert.Contains("<EditorDockStyle><![CDATA[Bottom]]></EditorDockStyle>", File.ReadAllText(state));
+			Assert.Equal("Bottom", ApplicationStateInfo.GetSetting("EditorDockStyle"));
+		}
+
+		[Fact]
+		public void InfoDialogShowsDocTextsAndOkEndsIt()
+		{
+			InfoDialog dialog = new InfoDialog();
+			System.Windows.Forms.TextBox text = Find<System.Windows.Forms.TextBox>(dialog);
+			Assert.Equal(File.ReadAllText(ValteNex.Windows.Forms.Application.DocumentsPath + "/copyright.txt"), text.Text);
+			dialog.ShowLicense();
+			Assert.Equal(File.ReadAllText(ValteNex.Windows.Forms.Application.DocumentsPath + "/license.txt"), text.Text);
+			System.Windows.Forms.Button ok = null;
+			foreach (Control c in Find<Panel>(dialog).Controls[1].Controls)
+				if (c.Text == "OK") ok = (System.Windows.Forms.Button)c;
+			dialog.Shown += delegate { ok.PerformClick(); };
+			Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+		}
+	}
+}
