@@ -38,8 +38,8 @@ namespace TextConversions
 					ValteNex.Text.Converter.Rtf2Html html = new ValteNex.Text.Converter.Rtf2Html();
 					html.ImageBaseDir = outputDir;
 					html.InputString = input;
-					File.WriteAllText(outputFile, html.OutputString);
 					Console.WriteLine("--- Rtf2Html -> " + outputFile + " ---");
+					File.WriteAllText(outputFile, html.OutputString);
 				}
 				else
 				{
