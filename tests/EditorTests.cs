@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using ValteNex.Apps.Config;
 using ValteNex.Apps.Forms;
@@ -37,6 +38,90 @@ namespace ValteNex.Tests
 			};
 			timer.Start();
 			try { return action(); } finally { timer.Stop(); }
+		}
+
+		/// <summary>Raises a mouse handler (OnMouseDown, OnMouseMove, OnMouseUp) on c as the mouse does.</summary>
+		static void Mouse(Control c, string handler, MouseButtons button, int x, int y)
+		{
+			typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+		}
+
+		/// <summary>Right-clicks the map at x, y and picks "Add Item" from its context menu.</summary>
+		static MindMapItem AddByMenu(MindMap map, int x, int y)
+		{
+			Mouse(map, "OnMouseDown", MouseButtons.Right, x, y);
+			map.ContextMenu.MenuItems[0].PerformClick();
+			return (MindMapItem)map.Controls[map.Controls.Count - 1];
+		}
+
+		static MindMap ShownMap(TextEditor editor)
+		{
+			MindMap map = new MindMap { Editor = editor, Dock = DockStyle.Fill };
+			System.Windows.Forms.Form form = new System.Windows.Forms.Form { Size = new Size(600, 400) };
+			form.Controls.Add(map);
+			form.Controls.Add(editor);
+			editor.Dock = DockStyle.Right;
+			form.Show();
+			return map;
+		}
+
+		[Fact]
+		public void MenuAddsAnItemTheMouseMovesAndResizesAndTheItemMenuRemoves()
+		{
+			MindMap map = ShownMap(new TextEditor());
+			MindMapItem item = AddByMenu(map, 30, 40);
+			Assert.Equal(new Rectangle(30, 40, 50, 50), item.Bounds);
+			Assert.Equal("New Item", item.TitlePane.Text);
+			Mouse(item.TitlePane, "OnMouseDown", MouseButtons.Left, 5, 5);
+			Mouse(item.TitlePane, "OnMouseMove", MouseButtons.Left, 15, 25);
+			Assert.Equal(new Point(40, 60), item.Location);
+			Control grip = Find<ValteNex.MiniWins.FormSizeGrip>(item);
+			Mouse(grip, "OnMouseDown", MouseButtons.Left, 2, 2);
+			Mouse(grip, "OnMouseMove", MouseButtons.Left, 32, 12);
+			Assert.Equal(new Size(80, 60), item.Size);
+			// The preview label got the shared item menu; its "Remove Item" drops the selected item.
+			Control preview = item.ContentPane.Controls[0];
+			Mouse(preview, "OnMouseDown", MouseButtons.Right, 1, 1);
+			foreach (MenuItem m in preview.ContextMenu.MenuItems)
+				if (m.Text == "Remove Item") m.PerformClick();
+			Assert.Empty(map.Controls);
+		}
+
+		[Fact]
+		public void DropConnectsParentToChildAndTheConnectionToolBarDeletesIt()
+		{
+			MindMap map = ShownMap(new TextEditor());
+			MindMapItem parent = AddByMenu(map, 10, 10), child = AddByMenu(map, 200, 10);
+			// A drag starts with a left press on the parent and ends with a drop on the child.
+			Mouse(parent.ContentPane.Controls[0], "OnMouseDown", MouseButtons.Left, 5, 5);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(child.ContentPane.Controls[0],
+				new object[] { new DragEventArgs(new DataObject(parent), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
+			Assert.Equal(ValteNex.Windows.Forms.MapPanelMappingType.Default, map.GetMappingType(parent, child));
+			Assert.Equal(new object[] { parent }, map.Roots);
+			// A click on the line between the centres (35,35) and (225,35) shows the toolbar.
+			Mouse(map, "OnMouseUp", MouseButtons.Left, 130, 35);
+			Assert.True(map.ConnectionsToolBar.Visible);
+			((System.Windows.Forms.Button)map.ConnectionsToolBar.ContentControl.Controls[0]).PerformClick();
+			Assert.Equal(ValteNex.Windows.Forms.MapPanelMappingType.None, map.GetMappingType(parent, child));
+			Assert.Equal(2, map.Roots.Count);
+		}
+
+		[Fact]
+		public void TypeButtonSetsTheParagraphClassAndLeavingTheItemShowsThePreview()
+		{
+			TextEditor editor = new TextEditor();
+			MindMap map = ShownMap(editor);
+			MindMapItem item = AddByMenu(map, 10, 10);
+			TypeableParagraphEditor paragraph = (TypeableParagraphEditor)editor.Editor.Paragraphs[0];
+			paragraph.Paragraph.Text = "Mind the gap";
+			ValteNex.Windows.Forms.ImageListSelectButton type = Find<ValteNex.Windows.Forms.ImageListSelectButton>(paragraph);
+			type.PerformClick();
+			foreach (Control b in type.DropControl.Controls)
+				if (b.TabIndex == ItemParagraphClassImage.ImageIndex(ItemParagraphClass.Warning)) ((System.Windows.Forms.Button)b).PerformClick();
+			AddByMenu(map, 200, 10);
+			Assert.Equal(ItemParagraphClass.Warning, ((ItemParagraph)item.Paragraphs[0]).ItemParagraphClass);
+			// The converter ends each \par with " / ".
+			Assert.Equal("Mind the gap / ", item.ContentPane.Controls[0].Text);
 		}
 
 		[Fact]
