@@ -9,10 +9,11 @@ namespace ValteNex.Tests
 {
 	public class HtmlExportTests
 	{
-		static ItemParagraph Rtf(string body, ItemParagraphClass paragraphClass)
+		/// <summary>A RichText paragraph of the given class; font 1 is Symbol, for bullets.</summary>
+		internal static ItemParagraph Rtf(string body, ItemParagraphClass paragraphClass)
 		{
 			var paragraph = new ItemParagraph();
-			paragraph.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\pard\f0 " + body + @"\par}";
+			paragraph.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}{\f1\fcharset2 Symbol;}}\pard\f0 " + body + @"\par}";
 			paragraph.TextType = TextType.RichText;
 			paragraph.ItemParagraphClass = paragraphClass;
 			return paragraph;

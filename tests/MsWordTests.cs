@@ -18,15 +18,6 @@ namespace ValteNex.Tests
 	{
 		static readonly string Dir = Path.Combine(Path.GetTempPath(), "MsWordTests");
 
-		static ItemParagraph Rtf(string body, ItemParagraphClass paragraphClass)
-		{
-			var paragraph = new ItemParagraph();
-			paragraph.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}{\f1\fcharset2 Symbol;}}\pard\f0 " + body + @"\par}";
-			paragraph.TextType = TextType.RichText;
-			paragraph.ItemParagraphClass = paragraphClass;
-			return paragraph;
-		}
-
 		static string WriteMap(string name, Item root)
 		{
 			Directory.CreateDirectory(Dir);
@@ -41,12 +32,12 @@ namespace ValteNex.Tests
 		public void ExportWritesIndexHeadingsClassStylesAndMarks()
 		{
 			var root = new Item { Title = "Root" };
-			root.Paragraphs.Add(Rtf(@"Plain \b bold\b0  \i italic\i0  \ul under\ulnone\par
+			root.Paragraphs.Add(HtmlExportTests.Rtf(@"Plain \b bold\b0  \i italic\i0  \ul under\ulnone\par
 {\pntext\f1\'B7\tab}{\*\pn\pnlvlblt\pnf1{\pntxtb\'B7}}\fi-200\li200 one\par
 {\pntext\f1\'B7\tab}two\par
 \pard after", ItemParagraphClass.Text));
 			var child = new Item { Title = "Child" };
-			child.Paragraphs.Add(Rtf("int x = 1;", ItemParagraphClass.Code));
+			child.Paragraphs.Add(HtmlExportTests.Rtf("int x = 1;", ItemParagraphClass.Code));
 			root.AddChild(child);
 			string map = WriteMap("map.mmdoc", root), doc = Path.Combine(Dir, "map.doc"), template = Path.Combine(Dir, "map.dot");
 			File.WriteAllText(template, "");
