@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ValteNex.Tests
 {
-	/// <summary>Spreadsheet -> text through the Excel and OpenOffice stand-ins of stubs/ (found in bin/).</summary>
+	/// <summary>Document and spreadsheet -> text through the Word, Excel and OpenOffice stand-ins of stubs/ (found in bin/).</summary>
 	public class OfficeConversionTests
 	{
 		[Fact]
@@ -14,6 +14,14 @@ namespace ValteNex.Tests
 			File.WriteAllText(input, "Name;City\nAnna;\nBert;Berlin\n");
 			string text = new LateBoundOffice.MsExcel.Tools.Xls2Text().ParseFile(input);
 			Assert.Equal("Name\tCity\nAnna\t\nBert\tBerlin\n", text.Replace("\r\n", "\n"));
+		}
+
+		[Fact]
+		public void WordDocumentThatFailsToOpenGivesWordsError()
+		{
+			string input = Path.Combine(Path.GetTempPath(), "OfficeConversionTests.missing.doc");
+			Exception e = Assert.ThrowsAny<Exception>(() => new LateBoundOffice.MsWord.Tools.Doc2Text().ParseFile(input));
+			Assert.StartsWith("Word could not find the file", e.GetBaseException().Message);
 		}
 
 		[Fact]

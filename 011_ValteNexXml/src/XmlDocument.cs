@@ -56,9 +56,10 @@ namespace ValteNex.Xml
 			lastUrl = url;
 			root = null;
 			currNode = null;
+			XmlTextReader reader = null;
 			try
 			{
-				XmlTextReader reader = new XmlTextReader( url );
+				reader = new XmlTextReader( url );
 				// With no resolver, external DTDs and entities are not fetched while reading.
 				reader.XmlResolver = null;
 
@@ -112,6 +113,7 @@ namespace ValteNex.Xml
 				reader = null;
 			}
 			catch( Exception e ) {
+				if ( reader != null ) reader.Close();
 				// Wraps any failure, keeping only the inner message, and leaves the tree partly
 				// built.
 				throw new Exception( "Failed to Read: '" + url + "'\r\n" + e.Message );

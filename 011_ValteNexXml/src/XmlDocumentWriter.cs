@@ -31,9 +31,15 @@ namespace ValteNex.Xml
 		{
 			writer = new StreamWriter( url, false, encoding );
 
-			writer.WriteLine( "<?xml version=\"1.0\" encoding=\"" + encoding.BodyName + "\"?>" ); 
-			this.Append( rootNode, "" );
-			writer.Close();
+			try
+			{
+				writer.WriteLine( "<?xml version=\"1.0\" encoding=\"" + encoding.BodyName + "\"?>" ); 
+				this.Append( rootNode, "" );
+			}
+			finally
+			{
+				writer.Close();
+			}
 		}
 
 		private void Append( Node node, string inset )

@@ -26,16 +26,16 @@ namespace ValteNex.LateBoundOffice.MsExcel.Tools
                 Workbook activeWorkbook = null;
                 try
                 {
-                    // Failures in open, save or close are swallowed here; activeWorkbook may stay
-                    // null for the Release below.
                     activeWorkbook = excelApp.Workbooks.Open(fileName);
                     activeWorkbook.SaveAs(tempFileName, XlFileFormat.xlText);
                     activeWorkbook.Close();
                 }
-                catch(Exception)
+                finally
                 {
+                    // Open may have thrown, leaving activeWorkbook null.
+                    if (activeWorkbook != null)
+                        activeWorkbook.Release();
                 }
-                activeWorkbook.Release();
                 activeWorkbook = null;
                 // Quit also resets Application.Instance, so the next call starts or finds a new
                 // Excel.

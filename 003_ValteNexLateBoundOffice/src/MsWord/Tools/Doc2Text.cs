@@ -12,8 +12,7 @@ namespace ValteNex.LateBoundOffice.MsWord.Tools
     {
         /// <summary>
         /// Returns the document text via a temporary .txt file that is deleted afterwards; failures
-        /// inside open, save or close are swallowed, so a bad file can surface later as a failed
-        /// read.
+        /// inside open, save or close are thrown after Word has quit.
         /// </summary>
         public string ParseFile(string fileName)
         {
@@ -33,11 +32,12 @@ namespace ValteNex.LateBoundOffice.MsWord.Tools
                     activeDocument.SaveAs(tempFileName, WdSaveFormat.wdFormatText);
                     activeDocument.Close();
                 }
-                catch(Exception)
+                finally
                 {
+                    // Open may have thrown, leaving activeDocument null.
+                    if (activeDocument != null)
+                        activeDocument.Release();
                 }
-                // Runs even when Open threw, in which case activeDocument is still null.
-                activeDocument.Release();
                 activeDocument = null;
                 excelApp.Quit();
                 excelApp = null;
