@@ -182,6 +182,40 @@ namespace ValteNex.Tests
 		}
 
 		[Fact]
+		public void AFailedOpenStillLetsTheNextSelectionLoadTheEditor()
+		{
+			Directory.CreateDirectory(Dir);
+			string bad = Path.Combine(Dir, "bad.mmdoc");
+			File.WriteAllText(bad, "no map here");
+			TextEditor editor = new TextEditor();
+			MindMap map = new MindMap { Editor = editor };
+			Assert.ThrowsAny<Exception>(() => map.Read(bad));
+			map.AddItem(new MindMapItem { Title = "Next" });
+			Assert.Equal("Next", editor.Title);
+		}
+
+		[Fact]
+		public void FixedWidthKeepsTheSizeAndStyleOfEachSelection()
+		{
+			ValteNex.TextEditors.TextEditor editor = new ValteNex.TextEditors.TextEditor();
+			ParagraphEditor paragraph = ((TypeableParagraphEditor)editor.Paragraphs[0]).Paragraph;
+			paragraph.Text = "fixed";
+			paragraph.SelectAll();
+			Font before = paragraph.SelectionFont;
+			editor.ExecFixedWidth();
+			Assert.NotEqual(before.Name, paragraph.SelectionFont.Name);
+			Assert.Equal(before.SizeInPoints, paragraph.SelectionFont.SizeInPoints);
+			editor.ExecFixedWidth();
+			Assert.Equal(before.Name, paragraph.SelectionFont.Name);
+			// A later selection at another size and style keeps both, there and back.
+			paragraph.SelectionFont = new Font(before.FontFamily, 16, FontStyle.Bold);
+			editor.ExecFixedWidth();
+			Assert.Equal(new object[] { 16f, FontStyle.Bold }, new object[] { paragraph.SelectionFont.SizeInPoints, paragraph.SelectionFont.Style });
+			editor.ExecFixedWidth();
+			Assert.Equal(new object[] { before.Name, 16f, FontStyle.Bold }, new object[] { paragraph.SelectionFont.Name, paragraph.SelectionFont.SizeInPoints, paragraph.SelectionFont.Style });
+		}
+
+		[Fact]
 		public void MainFormRestoresDocksAndStoresTheEditorState()
 		{
 			ApplicationStateInfo.AddSetting("EditorSize", "201x300");

@@ -386,15 +386,13 @@ namespace ValteNex.TextEditors
 			// happens for mixed selections.
 			if(paragraph.SelectionFont==null)
 				return;
-			// Created once at the size of the first selection that reaches here; a later 14pt
-			// selection still receives the cached font at the first size, for example 11.
-			if(this.fixedWidthFont==null)
-				this.fixedWidthFont=new Font("Courier New", paragraph.SelectionFont.Size);
-			if(this.defaultFont==null)
-				this.defaultFont=paragraph.SelectionFont;
-			// Toggle by font name only: a selection in the fixed-width face goes back to the first
-			// font ever seen here, otherwise it switches to Courier New. Both fonts are cached on
-			// first use, so later size changes are not followed.
+			// Both faces are built for each toggle at the selection's size, unit and style, so a
+			// World-unit size stays the same size and later sizes and styles are kept.
+			Font selectionFont=paragraph.SelectionFont;
+			this.fixedWidthFont=new Font("Courier New", selectionFont.Size, selectionFont.Style, selectionFont.Unit);
+			this.defaultFont=new Font(paragraph.Font.FontFamily, selectionFont.Size, selectionFont.Style, selectionFont.Unit);
+			// Toggle by font name only: a selection in the fixed-width face goes back to the
+			// paragraph's own face, otherwise it switches to Courier New.
 			if(paragraph.SelectionFont.Name==this.fixedWidthFont.Name)
 				paragraph.SelectionFont=this.defaultFont;
 			else
@@ -409,8 +407,9 @@ namespace ValteNex.TextEditors
 			string fileName=ValteNex.Windows.Forms.StandardDialogs.AskOpen();
 			if(fileName==null)
 				return;
-			Image image=Image.FromFile(fileName);
-			paragraph.InsertImage(image);
+			// InsertImage copies the picture into the RTF, so the file is released at once.
+			using(Image image=Image.FromFile(fileName))
+				paragraph.InsertImage(image);
 		}
 	}
 

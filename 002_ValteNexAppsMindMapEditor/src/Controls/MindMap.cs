@@ -113,17 +113,23 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			// items from being pushed into or pulled from the editor.
 			suspendUpdates			= true;
 
-			Clear();
-			ValteNex.MindMapDocuments.Document doc = new ValteNex.MindMapDocuments.Document();
-			doc.Read(url);
+			try
+			{
+				Clear();
+				ValteNex.MindMapDocuments.Document doc = new ValteNex.MindMapDocuments.Document();
+				doc.Read(url);
 
-			MindMapItem current		= new MindMapItem();
-			// The first document item is read into the prepared item; its neighbours become
-			// further roots with no parent.
-			CreateMapItems(doc.FirstItem, current, null);
-			manager.NotifyDataHasChanged();
-
-			suspendUpdates			= false;
+				MindMapItem current		= new MindMapItem();
+				// The first document item is read into the prepared item; its neighbours become
+				// further roots with no parent.
+				CreateMapItems(doc.FirstItem, current, null);
+				manager.NotifyDataHasChanged();
+			}
+			finally
+			{
+				// Also after a failed read, else later selections never reach the editor.
+				suspendUpdates			= false;
+			}
 
 			// AddItem selects each item as it is added, so after loading the last item read is
 			// selected and shown in the editor.

@@ -56,10 +56,11 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			// The item keeps the document's own list rather than a copy, and Save hands the same
 			// list back.
 			paragraphs				= loadFrom.Paragraphs;
-			ShowPreview();
 			
 			Location				= loadFrom.Location;
 			Size					= loadFrom.Size;
+			// After the size, which sets the preview's length limit.
+			ShowPreview();
 		}
 
 		public void Save(ValteNex.MindMapDocuments.Item saveInto)
