@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ValteNex.Apps;
@@ -31,9 +32,18 @@ namespace ValteNex.Tests {
 			protected override string GetConfigFilename() { return File; }
 		}
 
+		class ListConfiguration : AbstractConfiguration {
+			public static readonly string File = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AppsTests.List.xml");
+			public ListConfiguration() { LoadFromFile(); }
+			protected override string GetConfigFilename() { return File; }
+			protected override string GetRootName() { return "List"; }
+			public void Save() { SaveToFile(); }
+		}
+
 		class ExampleDbUpdate : DbUpdate {
-			public ExampleDbUpdate(IDbConnection conn) : base(conn) { }
-			protected override string GetUpdateFilename() { return System.IO.Path.Combine(Resources, "AppsExample.DbUpdate.xml"); }
+			readonly string file;
+			public ExampleDbUpdate(IDbConnection conn, string file = "AppsExample.DbUpdate.xml") : base(conn) { this.file = file; }
+			protected override string GetUpdateFilename() { return System.IO.Path.Combine(Resources, file); }
 		}
 
 		static AppsTests() {
@@ -43,6 +53,17 @@ namespace ValteNex.Tests {
 
 		static string ConnectionString() {
 			return new ConnectionStringParser(ApplicationConfiguration.DefaultDatabaseConnectionStrings[0]).GetParsed(new Dictionary<string, string> { { "Password", DbPassword } });
+		}
+
+		/// <summary>Runs action while a timer closes the error dialogs it shows.</summary>
+		static void ClosingErrorDialogs(Action action) {
+			Timer timer = new Timer { Interval = 200 };
+			timer.Tick += delegate {
+				foreach (Form f in Application.OpenForms)
+					if (f.GetType().Name == "DetailedMessageBoxForm") { f.DialogResult = DialogResult.OK; break; }
+			};
+			timer.Start();
+			try { action(); } finally { timer.Dispose(); }
 		}
 
 		[Fact]
@@ -65,10 +86,24 @@ namespace ValteNex.Tests {
 			Assert.Equal("587", saved.Root.GetElement("/ApplicationConfiguration/Mail/DefaultSmtpServer/Port").TextData);
 			Assert.Equal("Driver=c;odbc", saved.Root.GetElement("/ApplicationConfiguration/Data/DefaultDatabaseConnectionString").Next.Next.TextData);
 			ApplicationConfiguration.DefaultDatabaseConnectionStrings = strings;
+
+			// Emptying a list is a change that Save writes.
+			File.WriteAllText(ListConfiguration.File, "<List><Item>a</Item><Item>b</Item></List>");
+			ListConfiguration list = new ListConfiguration();
+			list.SetStrings("/List/Item", new string[0]);
+			list.Save();
+			Assert.Null(new ListConfiguration().GetStrings("/List/Item"));
 		}
 
 		[Fact]
 		public void LanguageDropDownTranslatesTheFormAndBackAndRecordsNewTexts() {
+			// An unreadable catalogue starts empty, like a missing one.
+			Messages.MessagesFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AppsTests.EmptyMessages.xml");
+			File.WriteAllText(Messages.MessagesFile, "");
+			FieldInfo instance = typeof(Messages).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+			instance.SetValue(null, null);
+			ClosingErrorDialogs(() => Assert.Equal(new[] { Messages.Instance.OriginalLanguage }, Messages.Instance.GetAvailableLanguages().Cast<string>()));
+			instance.SetValue(null, null);
 			Messages.MessagesFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AppsTests.Messages.xml");
 			File.Copy(System.IO.Path.Combine(Resources, "Messages.xml"), Messages.MessagesFile, true);
 			Form form = new Form();
@@ -144,6 +179,23 @@ namespace ValteNex.Tests {
 		}
 
 		[Fact]
+		public void DefaultConnectionOpensAgainAfterAFailedOpenAndAnUnopenedConnectionDisposes() {
+			string[] strings = ApplicationConfiguration.DefaultDatabaseConnectionStrings;
+			string connectionString = ConnectionString();
+			// A single string without placeholders is opened without the dialog; nothing listens on port 1.
+			ApplicationConfiguration.DefaultDatabaseConnectionStrings = new[] { connectionString.Replace("Port=3306", "Port=1") };
+			try {
+				Assert.ThrowsAny<Exception>(() => Context.DefaultDatabaseConnection);
+				ApplicationConfiguration.DefaultDatabaseConnectionStrings = new[] { connectionString };
+				Assert.Equal(ConnectionState.Open, Context.DefaultDatabaseConnection.State);
+			} finally {
+				Context.Finish();
+				ApplicationConfiguration.DefaultDatabaseConnectionStrings = strings;
+			}
+			new Connection(connectionString).Dispose();
+		}
+
+		[Fact]
 		public void DbUpdateAppliesItsCommandsOnce() {
 			Connection conn = new Connection(ConnectionString());
 			conn.Open();
@@ -164,6 +216,30 @@ namespace ValteNex.Tests {
 		}
 
 		[Fact]
+		public void DbUpdateStoresTheHighestVersionAndFailsWhenTheVersionCannotBeRead() {
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AppsTests.DbUpdate.xml");
+			File.WriteAllText(file, "<DbUpdate><UpdateCommands><Command version=\"1\">CREATE TABLE APPS_T1(A int)</Command>"
+				+ "<Command version=\"3\">CREATE TABLE APPS_T3(A int)</Command><Command version=\"2\">CREATE TABLE APPS_T2(A int)</Command></UpdateCommands></DbUpdate>");
+			Connection conn = new Connection(ConnectionString());
+			conn.Open();
+			IDbCommand drop = conn.CreateCommand();
+			drop.CommandText = "DROP TABLE IF EXISTS SYS_OPTIONS, EXAMPLE_NOTES, APPS_T1, APPS_T2, APPS_T3";
+			drop.ExecuteNonQuery();
+
+			DbUpdate update = new ExampleDbUpdate(conn, file);
+			Assert.True(update.CheckDbUpdates());
+			Assert.Equal(3, update.GetVersion());
+			// A version query that fails for another reason than a missing table gives no version 0.
+			conn.Close();
+			ClosingErrorDialogs(() => Assert.ThrowsAny<Exception>(() => update.GetVersion()));
+			conn.Open();
+			drop = conn.CreateCommand();
+			drop.CommandText = "DROP TABLE SYS_OPTIONS, APPS_T1, APPS_T2, APPS_T3";
+			drop.ExecuteNonQuery();
+			conn.Close();
+		}
+
+		[Fact]
 		public void CommandLineArgumentsAndOutput() {
 			CommandLineArguments args = new CommandLineArguments(new[] { "in.txt", "-Out", "a", "-flag", "-out", "b" });
 			Assert.Equal(new[] { "in.txt" }, args.GetArgumentValues("noname"));
@@ -178,6 +254,7 @@ namespace ValteNex.Tests {
 			CommandLineArguments copy = new CommandLineArguments(args, new[] { "FLAG" });
 			Assert.False(copy.ContainsArgument("flag"));
 			Assert.Equal(new[] { "in.txt" }, copy.GetArgumentValues("noname"));
+			Assert.True(new CommandLineArguments(args).ContainsArgument("flag"));
 
 			TextWriter console = Console.Out;
 			StringWriter written = new StringWriter();

@@ -47,25 +47,27 @@ namespace ValteNex.Apps {
 		public static IDbConnection DefaultDatabaseConnection {
 			get {
 				lock (lockObj) {
-					// The connection is opened once and then reused. If no string is selected, it
-					// throws and leaves the field null, so the next access tries again.
+					// The connection is opened once and then reused. If no string is selected or the
+					// connection does not open, it throws and leaves the field null, so the next
+					// access tries again.
 					if (Instance.defaultConnection == null) {
 						string selectedConnection = ValteNex.Apps.Database.Controls.ConnectionStringSelectForm.SelectDefaultFromApplicationConfiguration();
 
 						if (selectedConnection != null) {
-							Instance.defaultConnection = new ValteNex.Data.Connection(selectedConnection);
-							Instance.defaultConnection.Open();
+							IDbConnection connection = new ValteNex.Data.Connection(selectedConnection);
+							connection.Open();
+							Instance.defaultConnection = connection;
 						} else {
 							throw new Exception("Missing Configuration: DefaultDatabaseConnectionString");
 						}
 					}
-				}
 
-				if (Instance.autoValidateDefaultConnection) {
-					((Connection)Instance.defaultConnection).EnsureAvailable();
-				}
+					if (Instance.autoValidateDefaultConnection) {
+						((Connection)Instance.defaultConnection).EnsureAvailable();
+					}
 
-				return Instance.defaultConnection;
+					return Instance.defaultConnection;
+				}
 			}
 		}
 	}

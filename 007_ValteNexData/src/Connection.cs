@@ -46,7 +46,8 @@ namespace ValteNex.Data
 		
 		public void Dispose()			
 		{
-			connection.Dispose();		connection				= null;
+			if ( connection != null )	connection.Dispose();
+			connection				= null;
 			connectionString = null;
 		}
 		

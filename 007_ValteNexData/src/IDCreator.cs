@@ -24,7 +24,9 @@ namespace ValteNex.Data
 			values											= "";
 			whereText										= "";
 			this.table										= table;
-			rnd												= new Random();
+			// Seeded from a new Guid, because the default seed (the tick count on the .NET
+			// Framework) gives creators made within one tick the same marker values.
+			rnd												= new Random(Guid.NewGuid().GetHashCode());
 		}
 
 		public void AddField(string name, Type t) {
@@ -115,13 +117,17 @@ namespace ValteNex.Data
 			cmd.CommandText									= GetSelectText(idColName);
 
 			DataReader rd									= cmd.ExecuteDataReader();
-			// If several rows match the marker values, the first one returned is used.
-			if ( !rd.Read() ) throw new Exception("Failed to create/find record");
-			
-			// The ID column may be int or long; see DataReader.SetValue(long).
-			long result										= rd.GetLong(idColName);
-			rd.Close();
-			return result;
+			try {
+				// If several rows match the marker values, the first one returned is used.
+				if ( !rd.Read() ) throw new Exception("Failed to create/find record");
+				
+				// The ID column may be int or long; see DataReader.SetValue(long).
+				long result										= rd.GetLong(idColName);
+				return result;
+				}
+			finally {
+				rd.Close();
+				}
 		}
 
 	}

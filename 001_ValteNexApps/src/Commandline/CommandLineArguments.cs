@@ -47,7 +47,7 @@ namespace ValteNex.Apps.Commandline
                     if (IgnoreName(name, ignoreNames, ignoreCase)) continue;
                     ArrayList values = (ArrayList)copyFromArgs.args[name];
 
-                    if (values != null)
+                    if (values != null && values.Count > 0)
                     {
                         foreach (string val in values) 
                         {

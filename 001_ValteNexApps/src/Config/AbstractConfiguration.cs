@@ -77,6 +77,7 @@ namespace ValteNex.Apps.Config {
 				node = GetNode(pathOfFirstElement);
 			}
 
+			this.changed = true;
 			if (value == null || value.Length == 0) return;
 			node = CreateNode(pathOfFirstElement, value[0]);
 
@@ -87,8 +88,6 @@ namespace ValteNex.Apps.Config {
 				node.Next = newNode;
 				node = newNode;
 			}
-
-			this.changed = true;
 		}
 
 		#endregion

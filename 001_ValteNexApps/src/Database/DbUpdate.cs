@@ -42,6 +42,7 @@ namespace ValteNex.Apps.Database
 				return true;
 
 			int actDbVersion = GetVersion();
+			int storedDbVersion = actDbVersion;
 
 			XmlDocument doc = new XmlDocument();
 			doc.Read(fn);
@@ -51,7 +52,7 @@ namespace ValteNex.Apps.Database
 
 			// Commands run in document order, each compared with the version read at the start.
 			// For example, start 3 and commands 4, 6, 5: all three run and the stored version ends
-			// at 5.
+			// at 6.
 			node = node.FirstChild;
 			while (node != null)
 			{
@@ -62,16 +63,17 @@ namespace ValteNex.Apps.Database
 					if (updateDbVersion > actDbVersion)
 					{ 
 						// Stops at the first failing command, leaving the stored version at the
-						// last command that succeeded.
+						// highest command that succeeded.
 						if(!ExecuteUpdate(node.TextData.Trim()))
 						{
 							StandardDialogs.ShowApplicationError("Fehler beim Aktualisieren der Datenbank:\r\n" + node.TextData.Trim() + "\r\n\r\nKontaktieren Sie den Programm-Hersteller");
 							return false;
 						}
 
-						// The version is written after every command, so a later run skips the
-						// commands that already succeeded.
-						SetVersion(updateDbVersion);
+						// The highest version run so far is written after every command, so a later
+						// run skips the commands that already succeeded.
+						if (updateDbVersion > storedDbVersion)
+							SetVersion(storedDbVersion = updateDbVersion);
 					}
 				}
 				node = node.Next;
@@ -97,7 +99,8 @@ namespace ValteNex.Apps.Database
 
 		/// <summary>
 		/// Returns 0 if no entry exists and inserts one with 0. A failing query is handled by
-		/// creating the table and then the entry.
+		/// creating the table and then the entry; if the table cannot be created, the query's
+		/// error is thrown.
 		/// </summary>
 		public int GetVersion()
 		{
@@ -121,6 +124,8 @@ namespace ValteNex.Apps.Database
 			{
 				if (CreateSysOptions())
 					CreateVersionEntry(0);
+				else
+					throw;
 			}
 
 			return actDbVersion;
@@ -128,7 +133,7 @@ namespace ValteNex.Apps.Database
 
 		/// <summary>
 		/// Updates the existing row or inserts one; if the query fails, it creates the table first
-		/// and then inserts.
+		/// and then inserts, or throws the query's error if the table cannot be created.
 		/// </summary>
 		public void SetVersion(int version)
 		{
@@ -157,6 +162,8 @@ namespace ValteNex.Apps.Database
 			{
 				if (CreateSysOptions())
 					CreateVersionEntry(version);
+				else
+					throw;
 			}
 		}
 

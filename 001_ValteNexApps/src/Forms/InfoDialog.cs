@@ -52,6 +52,7 @@ namespace ValteNex.Apps.Forms
 			else
 				dialog.ShowDialog(owner);					
 			
+			dialog.Dispose();
 			dialog = null;
 		}
 

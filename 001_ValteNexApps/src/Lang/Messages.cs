@@ -347,6 +347,11 @@ namespace ValteNex.Apps.Lang {
 			} catch (Exception ex) {
 				if (!errorShown) StandardDialogs.ShowApplicationError(ex);
 				errorShown = true;
+				// A file that failed before its root element starts an empty catalogue too.
+				if (this.messagesFile.Root == null) {
+					this.messagesFile.Root = new ValteNex.Xml.Node();
+					this.messagesFile.Root.Name = "Messages";
+				}
 			}
 		}
 

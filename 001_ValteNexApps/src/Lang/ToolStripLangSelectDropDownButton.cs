@@ -57,7 +57,11 @@ namespace ValteNex.Apps.Lang
 		{
 			try
 			{
+				Image previous = this.Image;
 				this.Image = Image.FromFile(Path.IconsPath + "/flag/15px/" + Messages.Instance.SelectedLanguage + ".gif");
+				this.DisplayStyle = ToolStripItemDisplayStyle.Image;
+				if (previous != null)
+					previous.Dispose();
 			}
 			catch (Exception)
 			{

@@ -23,6 +23,8 @@ namespace ValteNex.Apps.Database.Controls
 			{
 				parser = new ConnectionStringParser(value);
 				// Setting a new template discards every value typed so far.
+				for (int i = this.Controls.Count - 1; i >= 0; i--)
+					this.Controls[i].Dispose();
 				this.Controls.Clear();
 				int height = 0;
 				foreach (string s in parser.GetParameterNames())
