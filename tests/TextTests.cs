@@ -57,11 +57,48 @@ namespace ValteNex.Tests
 		}
 
 		[Fact]
+		public void PicturesKeepTheirSizeWithAndWithoutGoalSize()
+		{
+			MemoryStream png = new MemoryStream();
+			new Bitmap(8, 8).Save(png, ImageFormat.Png);
+			string hex = BitConverter.ToString(png.ToArray()).Replace("-", "");
+			string dir = Path.Combine(Path.GetTempPath(), "TextTests.Pictures");
+			Directory.CreateDirectory(dir);
+			foreach (string goal in new string[] { @"\picwgoal120\pichgoal120", "" })
+			{
+				string rtf = Rtf.Replace("{PICTURE}", @"{\pict\pngblip\picw8\pich8" + goal + "\r\n" + hex + "}");
+				ValteNex.Text.Converter.Rtf2Html converter = new ValteNex.Text.Converter.Rtf2Html();
+				converter.ImageBaseDir = dir;
+				ValteNex.Text.Rtf2Html other = new ValteNex.Text.Rtf2Html(rtf);
+				other.ImageBaseDir = dir;
+				foreach (string html in new string[] { Convert(converter, rtf), other.Html })
+					using (Image image = Image.FromFile(Path.Combine(dir, html.Substring(html.IndexOf("<img src=\"./") + 12).Split('"')[0])))
+						Assert.Equal(new Size(8, 8), image.Size);
+			}
+		}
+
+		[Fact]
+		public void ParagraphCopyKeepsItsText()
+		{
+			ValteNex.Text.Paragraph source = new ValteNex.Text.Paragraph(), copy = new ValteNex.Text.Paragraph();
+			source.Text.Append("one");
+			source.Copy(copy);
+			source.Text.Length = 0;
+			Assert.Equal("one", copy.Text.ToString());
+			ValteNex.Text.Converter.Paragraph source2 = new ValteNex.Text.Converter.Paragraph(), copy2 = new ValteNex.Text.Converter.Paragraph();
+			source2.Text.Append("two");
+			source2.Copy(copy2);
+			source2.Text.Length = 0;
+			Assert.Equal("two", copy2.Text.ToString());
+		}
+
+		[Fact]
 		public void Html2TextDropsMarkupAndDecodesEntities()
 		{
 			string html = "<html><head><title>T</title></head><body><!-- note --><p>Hello <b>bold</b> &amp; M&uuml;ller</p>"
 				+ "<ul><li>one</li><li>two</li></ul><script>x()</script></body></html>";
 			Assert.Equal("\r\n\r\nHello bold & Müller\tone\r\n\ttwo\r\n\r\n", Convert(new Html2Text(), html));
+			Assert.Equal("Top", Convert(new Html2Text(), "<html><head><title>T</title></head><body><header>Top</header></body></html>"));
 			Html2Text converter = new Html2Text();
 			converter.ConvertToSingleLineText = true;
 			Assert.Equal(" Hello bold & Müller one two ", Convert(converter, html));

@@ -217,10 +217,10 @@ namespace ValteNex.Text
 						ParseText("\t");
 					break;
 				case "b":
-					currentTextAttributes.Bold = (param.Length == 0);
+					currentTextAttributes.Bold = (param != "0");
 					break;
 				case "i":
-					currentTextAttributes.Italic = (param.Length == 0);
+					currentTextAttributes.Italic = (param != "0");
 					break;
 				case "ul":
 					currentTextAttributes.Underline = true;
@@ -329,10 +329,8 @@ namespace ValteNex.Text
 		/// Called when met an RTF image data, transformed from RTF to image.
 		/// </summary>
 		/// <remarks>
-		/// If height and width of image are not specified in the picture data block, they
-		/// must have previously been specified with the \picw and \pich destinations. These
-		/// sources of the height and width must have been defined previously in the picture
-		/// header.
+		/// The picture is drawn in the goal size (\picwgoal and \pichgoal) given previously in
+		/// the picture header; without one it keeps its own size.
 		/// </remarks>
 		/// <param name="imageData">Chunk of RTF with image data.</param>
 		/// <returns>Image builded from RTF source code chunk.</returns>
@@ -350,10 +348,10 @@ namespace ValteNex.Text
 			memInput.Seek(0, SeekOrigin.Begin);
 			Image image = Image.FromStream(memInput);
 
-			int width = (int) (currentImage.Width * image.HorizontalResolution) / 1440;
-			int height = (int) (currentImage.Height * image.VerticalResolution) / 1440;
+			int width = currentImage.Width > 0 ? System.Math.Max(1, (int) (currentImage.Width * image.HorizontalResolution) / 1440) : image.Width;
+			int height = currentImage.Height > 0 ? System.Math.Max(1, (int) (currentImage.Height * image.VerticalResolution) / 1440) : image.Height;
 
-			Image imageResized = new Bitmap(width-1, height-1, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+			Image imageResized = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 			using (Graphics g = Graphics.FromImage(imageResized))
 			{
 				g.DrawImage(image, 0, 0, width, height);

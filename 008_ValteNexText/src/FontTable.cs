@@ -31,7 +31,7 @@ namespace ValteNex.Text
 		{
 			if (Contains(CurrentFontNumber))
 			{
-				name += this[CurrentFontNumber].ToString();
+				name = this[CurrentFontNumber].ToString() + name;
 				Remove(CurrentFontNumber);
 			}
 			name = name.Replace(";", "");

@@ -19,7 +19,7 @@ namespace ValteNex.Text
 		/// <param name="copyTo">The object to return as a copy of this object.</param>
 		public void Copy(Paragraph copyTo)
 		{
-			copyTo.Text = Text;
+			copyTo.Text = new StringBuilder(Text.ToString());
 			copyTo.Alignment = Alignment;
 		}
 

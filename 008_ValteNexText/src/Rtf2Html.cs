@@ -281,7 +281,7 @@ namespace ValteNex.Text
 			if (imageBaseDir == null) return null;
 
 			Image imageResized = base.ParseImageData(imageData);
-			string imageName = imageNameTpl.Replace("{n}", (currImageNum++).ToString());
+			string imageName = imageNameTpl.Replace("{n}", (System.Threading.Interlocked.Increment(ref currImageNum) - 1).ToString());
 			imageResized.Save(System.IO.Path.Combine(imageBaseDir, imageName), System.Drawing.Imaging.ImageFormat.Jpeg);
 			currentParagraph.Text.Append(imageTag.Replace("{uri}", imageBaseUri + imageName));
 

@@ -69,7 +69,11 @@ namespace ValteNex.Text
 		protected override void ParseText(string text)
 		{
 			converted.Append(text);
-			if (maxlen > -1 && converted.Length >= maxlen) Abort();
+			if (maxlen > -1 && converted.Length >= maxlen)
+			{
+				converted.Length = maxlen;
+				Abort();
+			}
 		}
 
 		/// <summary>

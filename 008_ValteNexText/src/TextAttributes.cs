@@ -83,7 +83,8 @@ namespace ValteNex.Text
 		/// Returns a copy of the current TextAttributes, by value.
 		/// </summary>
 		/// <param name="copyTo">The object to return as a copy of this object.</param>
-		public void Copy(TextAttributes copyTo)
+		/// <returns>copyTo, or a new object when copyTo is null.</returns>
+		public TextAttributes Copy(TextAttributes copyTo)
 		{
 			if (copyTo == null) copyTo = new TextAttributes();
 
@@ -91,6 +92,7 @@ namespace ValteNex.Text
 			copyTo.Bold = this.bold;
 			copyTo.Italic = this.italic;
 			copyTo.Underline = this.underline;
+			return copyTo;
 		}
 
 		/// <summary>

@@ -50,7 +50,7 @@ namespace ValteNex.Text.Converter {
 		public string Alignment = "";
 
 		public void Copy(Paragraph copyTo) {
-			copyTo.Text = this.Text;
+			copyTo.Text = new StringBuilder(this.Text.ToString());
 			copyTo.Alignment = Alignment;
 		}
 	}
@@ -60,7 +60,7 @@ namespace ValteNex.Text.Converter {
 
 		public void Add(string name) {
 			if (Contains(CurrentFontNumber)) {
-				name += this[CurrentFontNumber].ToString();
+				name = this[CurrentFontNumber].ToString() + name;
 				Remove(CurrentFontNumber);
 			}
 			name = name.Replace(";", "");
@@ -250,10 +250,10 @@ namespace ValteNex.Text.Converter {
 					if (groupStack.CurrentType!= ParagraphType.Ignored) ParseText("\t");
 					break;
 				case "b":
-					currentTextAttributes.Bold = (param.Length == 0);
+					currentTextAttributes.Bold = (param != "0");
 					break;
 				case "i":
-					currentTextAttributes.Italic = (param.Length == 0);
+					currentTextAttributes.Italic = (param != "0");
 					break;
 				case "ul":
 					currentTextAttributes.Underline = true;
@@ -338,11 +338,11 @@ namespace ValteNex.Text.Converter {
 			stream.Seek(0, SeekOrigin.Begin);
 			Image original = Image.FromStream(stream);
 
-			//then create correct size bitmap
-			int width = (int)(currentImage.Width*original.HorizontalResolution)/1440;
-			int height = (int)(currentImage.Height*original.VerticalResolution)/1440;
+			//then create correct size bitmap (the original size when no goal size was given)
+			int width = currentImage.Width > 0 ? System.Math.Max(1, (int)(currentImage.Width*original.HorizontalResolution)/1440) : original.Width;
+			int height = currentImage.Height > 0 ? System.Math.Max(1, (int)(currentImage.Height*original.VerticalResolution)/1440) : original.Height;
 
-			Image image = new Bitmap(width-1, height-1, PixelFormat.Format24bppRgb);
+			Image image = new Bitmap(width, height, PixelFormat.Format24bppRgb);
 			using (Graphics g = Graphics.FromImage(image)) {
 				g.DrawImage(original, 0, 0, width, height);
 			}

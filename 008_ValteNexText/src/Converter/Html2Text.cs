@@ -36,7 +36,10 @@ namespace ValteNex.Text.Converter {
 						output.Append(HttpUtility.HtmlDecode(html.Substring(tagStart)));
 					break;
 				}
-				if (index + 2 >= input.Length) break;
+				if (index + 2 >= html.Length) {
+					output.Append(HttpUtility.HtmlDecode(html.Substring(tagStart)));
+					break;
+				}
 
 				//checks for '<' followed by whitespace, not possible in HTML, so skip this one
 				if (IsWhitespace(html[index + 1])) {
@@ -91,6 +94,8 @@ namespace ValteNex.Text.Converter {
 					break;
 				case "br":
 				case "hr":
+				case "br/":
+				case "hr/":
 					insertText = "\r\n";
 					break;
 				case "td":
@@ -155,8 +160,12 @@ namespace ValteNex.Text.Converter {
 				//remove all instances of this certain tag
 				while ((pos=String.IndexOf(result.ToString(), tagOpenStart, pos, true)) > -1) {
 
+					//a longer tag name with the same start (e.g. '<header' for '<head') is not this tag, go on behind it
+					if (pos + tagOpenStart.Length < result.Length && Char.IsLetterOrDigit(result[pos + tagOpenStart.Length])) {
+						pos += tagOpenStart.Length;
+
 					//could not find close tag, modify pos to not find this tag again
-					if ((closePos = String.IndexOf(result.ToString(), tagCloseStart, pos + tagOpenStart.Length, true)) <0 ) {
+					} else if ((closePos = String.IndexOf(result.ToString(), tagCloseStart, pos + tagOpenStart.Length, true)) <0 ) {
 						pos += tag.Length + 1; //could not find close tag so just continue a bit further to none-detected this open tag
 					
 					//could not get '>' (means: '</script 'instead of '</script>')for end of close tag, modify pos to no find this tag again

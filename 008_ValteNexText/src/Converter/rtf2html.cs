@@ -199,7 +199,7 @@ namespace ValteNex.Text.Converter {
 			Image image = base.ParseImageData(imageData);
 
 			//append image name to output stream
-			string imageName = imageNameTpl.Replace("{n}",(currImageNum++).ToString());
+			string imageName = imageNameTpl.Replace("{n}",(System.Threading.Interlocked.Increment(ref currImageNum) - 1).ToString());
 			image.Save(System.IO.Path.Combine(imageBaseDir, imageName), ImageFormat.Jpeg);
 			currentParagraph.Text.Append(imageTag.Replace("{uri}", imageBaseUri+imageName));
 
