@@ -62,6 +62,32 @@ namespace ValteNex.Tests
 		}
 
 		[Fact]
+		public void TitlesAndParagraphsWithBracesComeOutUnchanged()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "HtmlExportTests-braces");
+			Directory.CreateDirectory(dir);
+			var root = new Item { Title = "{Title} and {InputFile}" };
+			root.Paragraphs.Add(Rtf(@"if (a) \{ b(); \} <h\{++val:Level\}>", ItemParagraphClass.Code));
+			root.Paragraphs.Add(Rtf(@"\{Title\} in \{ItemParagraphClass\}", ItemParagraphClass.Text));
+			var document = new Document();
+			document.FirstItem = root;
+			string map = Path.Combine(dir, "map.mmdoc"), html = Path.Combine(dir, "map.html"), older = Path.Combine(dir, "older.html");
+			document.Write(map);
+
+			Assert.Equal(0, MindMapDocument2Html.MainClass.Main(new[] { map, html }));
+			// 012's own older writer too
+			new MindMapDocument2Html.FileWriter { InputFile = map, OutputFile = older }.Write();
+
+			foreach (string page in new[] { File.ReadAllText(html), File.ReadAllText(older) })
+			{
+				Assert.Contains("\">{Title} and {InputFile}</a>", page);
+				Assert.Contains("</a>{Title} and {InputFile}</h1>", page);
+				Assert.Contains("if (a) { b(); } &lt;h{++val:Level}&gt;", page);
+				Assert.Contains("{Title} in {ItemParagraphClass}", page);
+			}
+		}
+
+		[Fact]
 		public void UsageOnWrongArgumentCountAndFailedWrite()
 		{
 			Assert.Equal(1, MindMapDocument2Html.MainClass.Main(new string[0]));

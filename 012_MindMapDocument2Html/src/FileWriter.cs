@@ -102,7 +102,7 @@ namespace MindMapDocument2Html
 		Encoding encoding = Encoding.Default;
 		
 		/// <summary>
-		/// The property reader has to be set before the first Write call, because every text
+		/// The property reader has to be set before the first Write call, because every template
 		/// written is parsed against it. TplHead takes {InputFile}, {OutputFile} and
 		/// {StyleFileIncludeContent} from this object through that reader.
 		/// </summary>
@@ -115,36 +115,41 @@ namespace MindMapDocument2Html
 			// writer
 			writer = new StreamWriter(outFile, false, encoding);
 			
-			// common properties reader
-			myPropertyReader = new ObjectPropertyReader(this);
-			
-			// head
-			Write(TplHead);
-			
-			// index
+			try
 			{
+				// common properties reader
+				myPropertyReader = new ObjectPropertyReader(this);
+				
 				// head
-				Write(TplIndexHead);
+				Write(TplHead);
+				
+				// index
+				{
+					// head
+					Write(TplIndexHead);
+					
+					// items
+					WriteIndexItems(doc.FirstItem);
+					
+					// foot
+					Write(TplIndexFoot);
+				}
 				
 				// items
-				WriteIndexItems(doc.FirstItem);
+				WriteItems(doc.FirstItem);
 				
 				// foot
-				Write(TplIndexFoot);
+				Write(TplFoot);
 			}
-			
-			// items
-			WriteItems(doc.FirstItem);
-			
-			// foot
-			Write(TplFoot);
-			
-			// clear
-			myPropertyReader = null;
-			
-			// writer
-			writer.Close();
-			writer = null;
+			finally
+			{
+				// clear
+				myPropertyReader = null;
+				
+				// writer
+				writer.Close();
+				writer = null;
+			}
 		}
 		
 		public string InputFile
@@ -233,9 +238,11 @@ namespace MindMapDocument2Html
 			
 			string tmp = TplIndexItem;
 			
-			tmp = Template.Parse(tmp, reader, false);
+			// The template is parsed against this writer first, so the title that the item's parse
+			// inserts is written as it is, not parsed.
+			tmp = Template.Parse(Template.Parse(tmp, myPropertyReader, false), reader, false);
 			
-			Write(tmp);
+			writer.Write(tmp);
 		}
 		
 		/// <summary>
@@ -264,6 +271,7 @@ namespace MindMapDocument2Html
 			
 			string tmp = TplTitle;
 			
+			// This parse leaves no placeholder, so the title it inserts is not parsed again.
 			tmp = Template.Parse(tmp, itemReader);
 			
 			// paragraphs
@@ -273,35 +281,32 @@ namespace MindMapDocument2Html
 				ObjectPropertyReader paragraphReader = new ObjectPropertyReader(paragraph);
 				
 				string paragraphHtml = null;
+				string paragraphTpl = null;
 				
 				switch(paragraph.ItemParagraphClass)
 				{
 					default:
 						paragraphHtml = paragraph.GetHtml(imageBaseDir);
-						// The paragraph HTML goes into the template by plain Replace and is then
-						// parsed with the paragraph's reader. The whole item is parsed again with
-						// the item's reader, and Write parses it a third time. Any brace
-						// placeholder in the content is therefore resolved against the paragraph,
-						// the item and this writer.
-						paragraphHtml = TplParagraph.Replace("{Html}", paragraphHtml);
+						paragraphTpl = TplParagraph;
 						break;
 					case ItemParagraphClass.Code:
 						paragraphHtml = paragraph.GetHtml(imageBaseDir);
 						// Each tab becomes four non-breaking spaces so code keeps its indent in
 						// HTML. For example, two leading tabs become eight.
 						paragraphHtml = paragraphHtml.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
-						paragraphHtml = TplParagraphClassCode.Replace("{Html}", paragraphHtml);
+						paragraphTpl = TplParagraphClassCode;
 						break;
 				}
 				
-				tmp += Template.Parse(paragraphHtml, paragraphReader, false);
+				// The template's parts around {Html} are parsed with the paragraph's, the item's
+				// and this writer's reader; the paragraph HTML joins them as it is, not parsed.
+				tmp += string.Join(paragraphHtml, System.Array.ConvertAll(paragraphTpl.Split(new string[] { "{Html}" }, StringSplitOptions.None),
+					part => Template.Parse(Template.Parse(Template.Parse(part, paragraphReader, false), itemReader, false), myPropertyReader, false)));
 			}
 			
-			tmp += TplItemFoot;
+			tmp += Template.Parse(Template.Parse(TplItemFoot, itemReader, false), myPropertyReader, false);
 			
-			tmp = Template.Parse(tmp, itemReader, false);
-			
-			Write(tmp);
+			writer.Write(tmp);
 		}
 		
 		/// <summary>

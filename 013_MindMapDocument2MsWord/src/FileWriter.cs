@@ -42,31 +42,37 @@ namespace MindMapDocument2MsWord
 			//get/Ccreate Word application
 			this.word = ValteNex.LateBoundOffice.MsWord.Application.Instance;
 
-			word.Visible = true;
-			//Create a new document
-			if(templateFile == null)
-				this.doc = word.Documents.Add();
-			else
-				this.doc = word.Documents.Add(templateFile);
+			try
+			{
+				word.Visible = true;
+				//Create a new document
+				if(templateFile == null)
+					this.doc = word.Documents.Add();
+				else
+					this.doc = word.Documents.Add(templateFile);
 
-			//set sytle for index item and write index items
-			this.SetStyle(StyleNameIndexItem, null);
-			this.WriteIndexItems(doc.FirstItem);
-			//select whole document and create list
-			word.Selection.WholeStory();
-			// Applies the first bullet template to everything typed so far, so the whole outline
-			// written by WriteIndexItems becomes one bulleted list.
-			word.Selection.Range.ListFormat.ApplyListTemplate(word.ListGalleries.Item(WdListGalleryType.wdBulletGallery).ListTemplates.Item(1));
-			// Moves the cursor below the list before the next paragraph mark, so the headings that
-			// follow are typed outside it.
-			word.Selection.MoveDown(WdUnits.wdLine);
-			word.Selection.TypeParagraph();
-			//Write items
-			this.WriteItems(doc.FirstItem);
+				//set sytle for index item and write index items
+				this.SetStyle(StyleNameIndexItem, null);
+				this.WriteIndexItems(doc.FirstItem);
+				//select whole document and create list
+				word.Selection.WholeStory();
+				// Applies the first bullet template to everything typed so far, so the whole outline
+				// written by WriteIndexItems becomes one bulleted list.
+				word.Selection.Range.ListFormat.ApplyListTemplate(word.ListGalleries.Item(WdListGalleryType.wdBulletGallery).ListTemplates.Item(1));
+				// Moves the cursor below the list before the next paragraph mark, so the headings that
+				// follow are typed outside it.
+				word.Selection.MoveDown(WdUnits.wdLine);
+				word.Selection.TypeParagraph();
+				//Write items
+				this.WriteItems(doc.FirstItem);
 
-			//Save file
-			this.doc.SaveAs(this.outFile);
-			word.Finish();
+				//Save file
+				this.doc.SaveAs(this.outFile);
+			}
+			finally
+			{
+				word.Finish();
+			}
 		}
 
 		public string InputFile

@@ -114,35 +114,40 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 			// Write opens the output with append set to false, so an existing file is overwritten.
 			writer = new StreamWriter(outFile, false, encoding);
 
-			// Write passes all text through this reader, so placeholders such as {InputFile} or
-			// {StyleFileIncludeContent} resolve against this writer's own properties.
-			myPropertyReader = new ObjectPropertyReader(this);			
-			Write(TplHead);
-
-			TemplateReader templateReader = new TemplateReader(TplBody, "{", "}");
-			while(templateReader.MoveNext())
+			try
 			{
-				switch(templateReader.CurrentName)
+				// Write passes all text through this reader, so placeholders such as {InputFile} or
+				// {StyleFileIncludeContent} resolve against this writer's own properties.
+				myPropertyReader = new ObjectPropertyReader(this);			
+				Write(TplHead);
+
+				TemplateReader templateReader = new TemplateReader(TplBody, "{", "}");
+				while(templateReader.MoveNext())
 				{
-					case "Index":
-						Write(TplIndexHead);
-						WriteIndexItems(document.FirstItem);
-						Write(TplIndexFoot);
-						break;
+					switch(templateReader.CurrentName)
+					{
+						case "Index":
+							Write(TplIndexHead);
+							WriteIndexItems(document.FirstItem);
+							Write(TplIndexFoot);
+							break;
 					
-					case "Content":
-						Write(TplContentHead);
-						WriteItems(document.FirstItem);
-						Write(TplContentFoot);
-						break;
+						case "Content":
+							Write(TplContentHead);
+							WriteItems(document.FirstItem);
+							Write(TplContentFoot);
+							break;
+					}
 				}
-			}
 		
-			Write(TplFoot);
-			
-			myPropertyReader = null;
-			writer.Close();
-			writer = null;			
+				Write(TplFoot);
+			}
+			finally
+			{
+				myPropertyReader = null;
+				writer.Close();
+				writer = null;			
+			}
 		}
 		
 		public string InputFile
@@ -275,9 +280,11 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 		{
 			ObjectPropertyReader opr = new ObjectPropertyReader(item);
 			string text = TplIndexItem;
-			text = Template.Parse(text, opr, false);
+			// The template is parsed against this writer first, so the title that the item's parse
+			// inserts is written as it is, not parsed.
+			text = Template.Parse(Template.Parse(text, myPropertyReader, false), opr, false);
 			
-			Write(text);
+			writer.Write(text);
 		}
 
 		
@@ -305,44 +312,43 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 			string text = TplTitle;
 			
 			// This parse uses the overload without the false flag, unlike every other call in this
-			// file.
+			// file. It leaves no placeholder, so the title it inserts is not parsed again.
 			text = Template.Parse(text, opr);
 			
 			foreach(ItemParagraph para in item.Paragraphs)
 			{
 				ObjectPropertyReader itemParagraph = new ObjectPropertyReader(para);
 				string itemParagraphTextTmpl = null;			
+				string itemParagraphHtml = null;
 				switch(para.ItemParagraphClass)
 				{				
 					case ItemParagraphClass.Code:
-						itemParagraphTextTmpl = para.GetHtml("<p>", "</p>", imageBaseDir);
+						itemParagraphHtml = para.GetHtml("<p>", "</p>", imageBaseDir);
 						// Each tab becomes four non-breaking spaces, so code indentation survives
 						// in HTML.
-						itemParagraphTextTmpl = itemParagraphTextTmpl.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
-						// {Html} is inserted by plain replacement before parsing, so the
-						// paragraph's HTML is parsed together with the template in the next step.
-						itemParagraphTextTmpl = TplParagraphClassCode.Replace("{Html}", itemParagraphTextTmpl);
+						itemParagraphHtml = itemParagraphHtml.Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;");
+						itemParagraphTextTmpl = TplParagraphClassCode;
 						break;
 					
 					default:
-						itemParagraphTextTmpl = para.GetHtml("<p>", "</p>", imageBaseDir);
-						itemParagraphTextTmpl = TplParagraph.Replace("{Html}", itemParagraphTextTmpl);
+						itemParagraphHtml = para.GetHtml("<p>", "</p>", imageBaseDir);
+						itemParagraphTextTmpl = TplParagraph;
 						break;
 				}
 				
-				text += Template.Parse(itemParagraphTextTmpl, itemParagraph, false);
+				// The template's parts around {Html} are parsed against the paragraph, the item and
+				// this writer; the paragraph's HTML joins them as it is, not parsed.
+				text += string.Join(itemParagraphHtml, System.Array.ConvertAll(itemParagraphTextTmpl.Split(new string[] { "{Html}" }, StringSplitOptions.None),
+					part => Template.Parse(Template.Parse(Template.Parse(part, itemParagraph, false), opr, false), myPropertyReader, false)));
 				
 				// Each pass scans all text built for this item so far, so images from earlier
 				// paragraphs get copied again.
 				ValteNex.Text.HtmlImagePathTranslator.CopyReferencedImages(Path.GetDirectoryName(Path.GetFullPath(inFile)), Path.GetDirectoryName(Path.GetFullPath(outFile)), text);
 			}
 			
-			text += TplItemFoot;
-			
-			// The text is parsed again against the item, this time for placeholders in the foot
-			// template.
-			text = Template.Parse(text, opr, false);
-			Write(text);
+			// Only the foot template is parsed, against the item and this writer.
+			text += Template.Parse(Template.Parse(TplItemFoot, opr, false), myPropertyReader, false);
+			writer.Write(text);
 		}
 		
 		#endregion

@@ -56,27 +56,33 @@ namespace ValteNex.MindMapDocuments.Converter.MsWord
 			document.Read(inFile);
 			
 			word = Application.Instance;
-			word.Visible = true;
+			try
+			{
+				word.Visible = true;
 			
-			// Without a template file, the new document is based on Word's default template.
-			if (templateFile == null) doc = word.Documents.Add();
-				else doc = word.Documents.Add(templateFile);
+				// Without a template file, the new document is based on Word's default template.
+				if (templateFile == null) doc = word.Documents.Add();
+					else doc = word.Documents.Add(templateFile);
 
-			SetStyle(StyleNameIndexItem, null);
-			WriteIndexItems(document.FirstItem);
+				SetStyle(StyleNameIndexItem, null);
+				WriteIndexItems(document.FirstItem);
 
-			// Only the index has been typed at this point, so selecting the whole story puts
-			// bullets on the index alone. The cursor then moves down and a new paragraph starts
-			// before the sections.
-			word.Selection.WholeStory();
-			word.Selection.Range.ListFormat.ApplyListTemplate( word.ListGalleries.Item(WdListGalleryType.wdBulletGallery).ListTemplates.Item(1));
-			word.Selection.MoveDown(WdUnits.wdLine);
-            word.Selection.TypeParagraph();
+				// Only the index has been typed at this point, so selecting the whole story puts
+				// bullets on the index alone. The cursor then moves down and a new paragraph starts
+				// before the sections.
+				word.Selection.WholeStory();
+				word.Selection.Range.ListFormat.ApplyListTemplate( word.ListGalleries.Item(WdListGalleryType.wdBulletGallery).ListTemplates.Item(1));
+				word.Selection.MoveDown(WdUnits.wdLine);
+	            word.Selection.TypeParagraph();
             
-			WriteItems(document.FirstItem);
+				WriteItems(document.FirstItem);
 			
-			doc.SaveAs(outFile);
-			word.Finish();
+				doc.SaveAs(outFile);
+			}
+			finally
+			{
+				word.Finish();
+			}
 			
 		}
 		
