@@ -326,7 +326,7 @@ namespace ValteNex.TextEditors
 			// SelectNextParagraph and SelectPreviuosParagraph store whatever FocusNext or
 			// FocusPrevious return, so a null there makes these toolbar commands return early.
 			ParagraphEditor paragraph =((TypeableParagraphEditor)this.selectedParagraph).Paragraph; 
-			paragraph.SelectionStyle=FontStyle.Bold;
+			paragraph.SelectionStyle=paragraph.SelectionStyle ^ FontStyle.Bold;
 		}
 
 		public void ExecItalic()
@@ -334,7 +334,7 @@ namespace ValteNex.TextEditors
 			if(this.selectedParagraph == null)
 				return;
 			ParagraphEditor paragraph =((TypeableParagraphEditor)this.selectedParagraph).Paragraph; 
-			paragraph.SelectionStyle=FontStyle.Italic;
+			paragraph.SelectionStyle=paragraph.SelectionStyle ^ FontStyle.Italic;
 		}
 
 		public void ExecUnderline()
@@ -342,7 +342,7 @@ namespace ValteNex.TextEditors
 			if(this.selectedParagraph == null)
 				return;
 			ParagraphEditor paragraph =((TypeableParagraphEditor)this.selectedParagraph).Paragraph; 
-			paragraph.SelectionStyle=FontStyle.Underline;
+			paragraph.SelectionStyle=paragraph.SelectionStyle ^ FontStyle.Underline;
 		}
 
  		public void ExecAlignLeft()

@@ -11,11 +11,13 @@ namespace ValteNex.Windows.Forms
 		/// </summary>
 		public static DialogResult Show(string message, string details, string title)
 		{
-			DetailedMessageBoxForm  f = new DetailedMessageBoxForm ();
-			f.Text = title;
-			f.Message = message;
-			f.Details = details;
-			return f.ShowDialog();
+			using(DetailedMessageBoxForm  f = new DetailedMessageBoxForm ())
+			{
+				f.Text = title;
+				f.Message = message;
+				f.Details = details;
+				return f.ShowDialog();
+			}
 		}
 		
 		private class DetailedMessageBoxForm : Form

@@ -32,8 +32,8 @@ namespace ValteNex.Windows.Forms
 			FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			ShowInTaskbar = false;
 			DockPadding.All = 2;
-			// Abort is the result unless the OK button, a hide-on-click or a hide-on-double-click
-			// sets OK before hiding.
+			// Abort is the result of each showing unless the OK button, a hide-on-click or a
+			// hide-on-double-click sets OK before hiding; OnVisibleChanged resets it on each show.
 			DialogResult = System.Windows.Forms.DialogResult.Abort;
 			this.dropDownControl = dropDownControl;
 		}
@@ -44,7 +44,7 @@ namespace ValteNex.Windows.Forms
 			set
 			{
 				// Swapping content unhooks the old control's handlers first; setting the same
-				// control again, or null when none is set, does nothing.
+				// control again does nothing, and null clears the content.
 				if(contentControl != null)
 				{
 					if(contentControl == value)
@@ -53,7 +53,7 @@ namespace ValteNex.Windows.Forms
 					contentControl = null;
 					Owner = null;
 				}
-				else if(value == null)
+				if(value == null)
 					return;
 
 				contentControl = value;
@@ -119,8 +119,8 @@ namespace ValteNex.Windows.Forms
 				Top = Top - Height;
 			if( Right > rect.Right )
 				Left = rect.Right - Width;
-			if( Top < 0 ) Top = 0;
-			if( Left < 0 ) Left = 0;
+			if( Top < rect.Top ) Top = rect.Top;
+			if( Left < rect.Left ) Left = rect.Left;
 
 			if(!Visible)
 				base.Show();
@@ -139,10 +139,10 @@ namespace ValteNex.Windows.Forms
 				Top = Top - (Height + dropAt.Height + 1);
 			if( Right > rect.Right )
 				Left = rect.Right - Width;
-			// Clamping to zero comes last, so the top-left corner wins when the pop-up is larger
-			// than the screen.
-			if( Top < 0 ) Top = 0;
-			if( Left < 0 ) Left = 0;
+			// Clamping to the working area's top-left comes last, so that corner wins when the
+			// pop-up is larger than the screen.
+			if( Top < rect.Top ) Top = rect.Top;
+			if( Left < rect.Left ) Left = rect.Left;
 			
 			if(!Visible)
 				base.Show();
@@ -205,6 +205,7 @@ namespace ValteNex.Windows.Forms
 			// is shown.
 			if(Visible)
 			{
+				DialogResult = System.Windows.Forms.DialogResult.Abort;
 				ResizeToFitContentControl();
 				if(contentControl != null)
 				{

@@ -89,7 +89,9 @@ namespace ValteNex.Windows.Forms
 
 		protected override void OnHandleCreated(EventArgs e)
 		{
-			if(images != null)
+			base.OnHandleCreated(e);
+			// A recreated handle keeps the buttons already built.
+			if(images != null && Controls.Count == 0)
 				CreateButtons();
 		}
 

@@ -50,6 +50,7 @@ namespace ValteNex.Windows.Forms
 
 		protected override void OnMouseDoubleClick(System.Windows.Forms.MouseEventArgs e)
 		{
+			base.OnMouseDoubleClick(e);
 			// A double-click inside an open editor must not restart the edit and reset its text.
 			if (this.editTextBox != null && this.editTextBox.Visible == true)
 				return; 

@@ -57,8 +57,8 @@ namespace ValteNex.Windows.Forms
 			set
 			{
 				style = value;
-				// Grid has no View of its own: it is List with row selection, single select, grid
-				// lines and a selection that stays visible.
+				// Grid has no View of its own: it is Details with one headerless column (row selection
+				// and grid lines work only there), single select and a selection that stays visible.
 				switch(style)
 				{
 					case ListViewStyle.Details:
@@ -78,7 +78,10 @@ namespace ValteNex.Windows.Forms
 						break;
 					case ListViewStyle.Grid:
 						// Grid settings are not undone when another style is chosen later.
-						View = System.Windows.Forms.View.List;
+						View = System.Windows.Forms.View.Details;
+						if(Columns.Count == 0)
+							Columns.Add("", -2);
+						HeaderStyle = ColumnHeaderStyle.None;
 						FullRowSelect = true;
 						MultiSelect = false;
 						HideSelection = false;

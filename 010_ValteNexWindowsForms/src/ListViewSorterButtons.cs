@@ -31,6 +31,19 @@ namespace ValteNex.Windows.Forms
 			sortDown.Image=Image.FromFile(Application.IconsPath+"/sortDown16x16.gif");
 		}
 		
+		/// <summary>
+		/// The icons loaded from files in the constructor are released with the control.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+			{
+				sortUp.Image.Dispose();
+				sortDown.Image.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		private ListView list;
 		public ListView ListView
 		{

@@ -427,17 +427,18 @@ namespace  ValteNex.Windows.Forms
 					Point[] poly = GetConnectionLinePolygon(source, destination);
 					if (ValteNex.Geometry.Geometry.PointIsInPolygon(poly, point)) 
 					{
-						// Veränderung bei selectedConnection; Event anzeigen.
-						if ( (selectedConnection == null 
+						// Veränderung bei selectedConnection; Event anzeigen, sobald sie gespeichert ist.
+						bool changed = (selectedConnection == null 
 							|| selectedConnection[0] != source 
-							|| selectedConnection[1] != destination) )
-							OnSelectedControlChanged(EventArgs.Empty);
+							|| selectedConnection[1] != destination);
 
 						// Die ausgewählte Verbindung abspeichern
 						if ( selectedConnection == null )
 							selectedConnection = new Control[2];
 						selectedConnection[0] = source;
 						selectedConnection[1] = destination;
+						if ( changed )
+							OnSelectedConnectionChanged(EventArgs.Empty);
 
 						// Und die Toolbar anzeigen.
 						if ( connectionsToolBar == null )
@@ -682,7 +683,7 @@ namespace  ValteNex.Windows.Forms
 			// Replaces the child order with the list's order once the dialog closes, whether or
 			// not anything was reordered.
 			mappedControls[source] = view.GetObjects();
-
+			sorterForm.Dispose();
 		}
 
 		private void OnShowTreeClick(object sender, EventArgs e)
@@ -724,6 +725,7 @@ namespace  ValteNex.Windows.Forms
 			treeForm.Controls.Add(sourceTree);
 
 			treeForm.ShowDialog();
+			treeForm.Dispose();
 		}
 
 		/// <summary>

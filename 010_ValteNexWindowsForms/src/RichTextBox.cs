@@ -34,6 +34,9 @@ namespace ValteNex.Windows.Forms
 			int flags
 			);
 
+		[ DllImport("gdi32.dll") ]
+		private static extern bool DeleteEnhMetaFile(IntPtr hEmf);
+
 
 		public RichTextBox()
 		{
@@ -42,10 +45,10 @@ namespace ValteNex.Windows.Forms
 
 		public System.Drawing.FontStyle SelectionStyle
 		{
-			get{ return SelectionFont.Style; }
-			// XOR toggles the given bits, so applying Bold to bold text removes it. SelectionFont
-			// is null when the selection mixes fonts.
-			set{ SelectionFont = new Font(SelectionFont, SelectionFont.Style ^ value); }
+			// SelectionFont is null when the selection mixes fonts: it then reads as Regular and
+			// a set gives the whole selection the control's font in the given style.
+			get{ return SelectionFont != null ? SelectionFont.Style : FontStyle.Regular; }
+			set{ SelectionFont = new Font(SelectionFont != null ? SelectionFont : Font, value); }
 		}
 
 		public string Html
@@ -109,6 +112,8 @@ namespace ValteNex.Windows.Forms
 				uint bufferSize = GdipEmfToWmfBits(henhmetafile, 0, null, MM_ANISOTROPIC, EMF2WMFBITS_FLAGS_DEFAULT);
 				buffer = new byte[(long)bufferSize];
 				GdipEmfToWmfBits(henhmetafile, bufferSize, buffer, MM_ANISOTROPIC, EMF2WMFBITS_FLAGS_DEFAULT);
+				// GetHenhmetafile hands the handle to the caller, which must delete it.
+				DeleteEnhMetaFile(henhmetafile);
 			}
 			finally 
 			{
