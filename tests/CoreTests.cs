@@ -33,6 +33,7 @@ namespace ValteNex.Tests
 			Assert.Equal(7, Int.Parse("abc", 7));
 			Assert.Equal(2, Int.Extract("p(2)", 1));
 			Assert.Equal(1, Int.Extract("none", 1));
+			Assert.Equal(12, Int.Extract("Price 12.50 EUR", 0));
 
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -42,6 +43,7 @@ namespace ValteNex.Tests
 				Assert.Equal(fail, DateTime.Parse("32x", fail));
 				Assert.Equal(fail, DateTime.Parse((object)null, fail));
 				Assert.Equal("14:30", DateTime.ToTimeString(DateTime.ParseTime("1430", fail)));
+				Assert.Equal("14:30", DateTime.ToTimeString("1430", "none"));
 				Assert.Equal("", DateTime.ToString(System.DateTime.MinValue));
 			} finally {
 				Thread.CurrentThread.CurrentCulture = culture;
@@ -51,6 +53,9 @@ namespace ValteNex.Tests
 			Assert.True(Boolean.Parse(" ", true, false));
 			Assert.False(Boolean.Parse("nein", true, true));
 			Assert.True(Boolean.Parse("maybe", false, true));
+			Assert.True(Boolean.IsBool("Nein"));
+			Assert.False(Boolean.IsBool("maybe"));
+			Assert.False(Boolean.IsBool(null));
 		}
 
 		[Fact]
@@ -78,7 +83,16 @@ namespace ValteNex.Tests
 			Assert.Equal(11 * s.Length, eleven.Length);
 			Assert.Equal(eleven, StringCryptor.Encrypt(s, StringCryptor.CryptClass.ElevenCharsPerChar));
 			Assert.Equal(23 * s.Length, StringCryptor.Encrypt(s, StringCryptor.CryptClass.TwentyThreeCharsPerChar).Length);
-			Assert.Equal("41a", StringCryptor.Encrypt("A\n", StringCryptor.CryptClass.Hex));
+			Assert.Equal("0041000a", StringCryptor.Encrypt("A\n", StringCryptor.CryptClass.Hex));
+			Assert.NotEqual(StringCryptor.Encrypt("\u0001\u0001", StringCryptor.CryptClass.Hex), StringCryptor.Encrypt("\u0011", StringCryptor.CryptClass.Hex));
+			string md5 = StringCryptor.Encrypt("abc", StringCryptor.CryptClass.MD5);
+			Assert.Equal("900150983cd24fb0d6963f7d28e17f72", string.Concat(System.Array.ConvertAll(md5.ToCharArray(), ch => ((int)ch).ToString("x2"))));
+			Assert.Equal("900150983cd24fb0d6963f7d28e17f72", StringCryptor.Encrypt("abc", StringCryptor.CryptClass.MD5Hex));
+			Assert.Equal("kAFQmDzST7DWlj99KOF/cg==", StringCryptor.Encrypt("abc", StringCryptor.CryptClass.MD5Base64));
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CoreTests.md5");
+			File.WriteAllText(file, "abc");
+			using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+				Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Hash.Compute(file));
 			Assert.Null(StringCryptor.Decrypt("x", StringCryptor.CryptClass.MD5Base64));
 			Assert.Throws<Exception>(() => StringCryptor.Encrypt(s, (StringCryptor.CryptClass)99));
 		}
@@ -102,6 +116,11 @@ namespace ValteNex.Tests
 			root.RemoveChild(c);
 			Assert.Same(a, root.LastChild);
 			Assert.Throws<Exception>(() => root.RemoveChild(c));
+			Node other = new Node("other");
+			other.AddChild(b);
+			Assert.Same(other, b.Parent);
+			Assert.Null(b.Next);
+			Assert.Null(a1.GetElement("x"));
 
 			Node d = new Node("d"), e = new Node("e");
 			a.Next = d;
@@ -112,6 +131,13 @@ namespace ValteNex.Tests
 			Assert.Same(a, e.Next);
 			Assert.Same(root, a.Parent);
 			Assert.Equal("/root/e", e.Path);
+
+			Node p = new Node("p"), x = new Node("x"), y = new Node("y"), z = new Node("z");
+			p.AddChild(x); p.AddChild(y); p.AddChild(z);
+			x.Clear();
+			Assert.Same(y, p.FirstChild);
+			Assert.Same(z, y.Next);
+			Assert.Null(x.Parent);
 		}
 
 		[Fact]
@@ -148,6 +174,15 @@ namespace ValteNex.Tests
 			Point[] square = { o, x, xy, y, o };
 			Assert.True(Geometry.Geometry.PointIsInPolygon(square, new Point(1, 2)));
 			Assert.False(Geometry.Geometry.PointIsInPolygon(square, new Point(5, 2)));
+			Assert.True(Geometry.Geometry.PointIsInPolygon(new Point[] { o, x, y }, new Point(1, 2)));
+		}
+
+		[Fact]
+		public void BufferedTextReaderPreviewsUnreadInput()
+		{
+			IO.BufferedTextReader reader = new IO.BufferedTextReader(new StringReader("abc"), 8);
+			Assert.Equal("abc", reader.PreviewBuffer());
+			Assert.Equal('a', (char)reader.Read());
 		}
 
 		[Fact]

@@ -111,12 +111,10 @@ namespace ValteNex{
 		/// <param name="s"></param>
 		/// <returns></returns>
 		public static bool IsBool(string s){
-			// ToString always returns a valid bool string, so this returns true for any non-null
-			// input, including unrecognised words.
+			// Parse(s, returnOnEmpty, returnOnFail) returns its fallbacks only for null, blank or
+			// unrecognised input, so the two calls agree only on a known bool text.
 			try{
-				s = ToString(s);
-				System.Boolean.Parse(s);
-				return true;
+				return Parse(s, true, true) == Parse(s, false, false);
 			}
 			catch(Exception){
 				return false;

@@ -214,9 +214,8 @@ namespace ValteNex{
 			if(o == null) return returnOnFail;
 			else if(o == System.DBNull.Value) return returnOnFail;
 			try{
-				// This goes through the date parser, not ParseTime, so bare forms such as "1430"
-				// are read by the date rules, not the time rules.
-				if(!(o is DateTime)) o = Parse(o);
+				// The time parser reads bare forms such as "1430" as hours and minutes.
+				if(!(o is DateTime)) o = ParseTime(o);
 			}
 			catch(System.Exception){
 				return returnOnFail;

@@ -57,17 +57,18 @@ namespace ValteNex{
 		/// <returns>the parsed double or returnOnFail on fail</returns>
 		public static double Extract(string s, System.Int32 returnOnFail){
 		// Scanning starts at the first character found in this set and stops at the first
-		// character outside it. For example, "ca. 12,5 kg" collects "." from "ca." and then stops
-		// at the space.
+		// character outside it once a digit was collected. A run without digits, like the "." of
+		// "ca. 12,5 kg", is dropped and scanning goes on.
 		string match = "0123456789.,+-";
 		string sDouble = "";
 		bool start = false;
 		foreach(char c in s){
 			if(match.IndexOf(c) > -1) start = true; //we can found a double
-			else if(start) break; //end of double
+			else if(start && sDouble.IndexOfAny("0123456789".ToCharArray()) > -1) break; //end of double
+			else{ start = false; sDouble = ""; } //no digit yet, drop the run
 			if(start){
-				// Only the first run of matching characters is kept. Later numbers in the text are
-				// ignored.
+				// Only the first run of matching characters that holds a digit is kept. Later
+				// numbers in the text are ignored.
 				sDouble += c;
 				}
 			}

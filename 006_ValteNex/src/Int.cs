@@ -28,10 +28,13 @@ namespace ValteNex{
 			string num = "";
 			bool startExtract = false;
 			foreach(char c in s){
-				if(validChars.IndexOf(c) > -1) startExtract = true; else if(startExtract) break;
+				if(validChars.IndexOf(c) > -1) startExtract = true; else if(startExtract && num.IndexOfAny("0123456789".ToCharArray()) > -1) break;
+				else{ startExtract = false; num = ""; } // Zeichen ohne Ziffer davor, z.B. der Punkt in "Nr. 5", werden verworfen
 				if(startExtract) num += c;
 			}
-			return Parse(num, returnOnFail);
+			// Dezimal- und Tausendertrennzeichen liest Double.Parse, der ganzzahlige Teil wird zurückgegeben
+			double d = Double.Parse(num, returnOnFail);
+			return d >= int.MinValue && d <= int.MaxValue ? (int)d : returnOnFail;
 		}
 
 		public static bool IsInt(string s){

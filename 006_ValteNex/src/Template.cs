@@ -126,7 +126,7 @@ namespace ValteNex{
 					case "round3":return System.Math.Round(Double.Parse(s), 3).ToString();
 					case "val": return Double.Extract(s, 0).ToString();
 					case "++val": return (Double.Extract(s, 0)+1).ToString();
-					case "--val": return (Int.Extract(s, 0)-1).ToString();
+					case "--val": return (Double.Extract(s, 0)-1).ToString();
 				}
 				return string.Format("{0," + format + "}", s);
 			}catch(Exception e){

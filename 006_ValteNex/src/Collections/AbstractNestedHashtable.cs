@@ -91,8 +91,13 @@ namespace ValteNex.Collections{
 		
 		public override void Clear(){
 			// Avoid foreach-loop in Clear() due to recursion
+			if(parentNode != null) parentNode.RemoveChild(this); // Ein Kind verlässt seinen Parent, seine Geschwister bleiben dort
 			lastChildNode = null;
-			if(firstChildNode != null) firstChildNode.Clear();
+			while(firstChildNode != null){ // Jedes Kind wird vor dem Leeren entfernt, damit es seine Geschwister nicht leert
+				AbstractNestedHashtable child = firstChildNode;
+				RemoveChild(child);
+				child.Clear();
+			}
 			firstChildNode = null;
 			if(nextNode != null) nextNode.Clear();
 			nextNode = null;
@@ -165,6 +170,8 @@ namespace ValteNex.Collections{
 							prev.SetNeighbour(curr.GetNeighbour());
 						}
 					}
+					child.parentNode = null; // Der entfernte Knoten behält keine Links
+					child.nextNode = null;
 					curr = null;
 					return;
 				}
@@ -211,6 +218,7 @@ namespace ValteNex.Collections{
 					if(!searchFor.StartsWith("/")){
 						if(searchFor.StartsWith("./")) searchFor = searchFor.Substring(2);
 						searchFor = Path + "/" + searchFor;
+						if(firstChildNode == null) return null;
 						return firstChildNode.FindElement("path", searchFor);
 					}
 					current = Path;

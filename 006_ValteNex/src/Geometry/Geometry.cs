@@ -68,8 +68,8 @@ namespace ValteNex.Geometry{
 			}
 			intersections = 0;  // Count the number of line segments that intersect 
 					   
-			for(int i=1; i < polygon.Length; i++){ // Test each side, no need to test the last one though
-				if(SegmentsIntersect(polygon[i-1], polygon[i], farOut, test)) intersections++;
+			for(int i=0; i < polygon.Length; i++){ // Test each side, the closing one from the last point back to the first too
+				if(SegmentsIntersect(polygon[i == 0 ? polygon.Length-1 : i-1], polygon[i], farOut, test)) intersections++;
 			}
 			if(intersections % 2 == 0) return false; else return true;
 		}

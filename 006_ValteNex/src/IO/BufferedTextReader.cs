@@ -76,15 +76,13 @@ namespace ValteNex.IO{
 		}
 	
 		private void EnsureFullBuffer(){
-			// If offset is 0 there is nothing to shift, so the call returns without filling the
-			// buffer even when it is partly empty.
-			if(offset == 0 || !hasMoreData) return; //nothing to read or to move
+			if(lenght - offset == buffer.Length || !hasMoreData) return; //buffer full or nothing to read
 			int i = offset;
 			//move remaining data
 			for(; i < lenght; i++) buffer[i - offset] = buffer[i];
 			lenght = (i - offset);
-			//read new bunch
-			int l = input.ReadBlock(buffer, lenght, offset);
+			//read new bunch into the free rest of the buffer
+			int l = input.ReadBlock(buffer, lenght, buffer.Length - lenght);
 			if(l > 0) lenght += l; else hasMoreData = false;
 			offset = 0;
 		}

@@ -118,10 +118,10 @@ namespace ValteNex.Math {
                 if (polygon[i].Y < o.Y) o.Y = polygon[i].Y - 1;
             }
             int count = 0;
-            // Only consecutive pairs are tested, so the closing edge must be given by repeating
-            // the first point at the end. A ray through a vertex can be counted twice.
-            for (int i = 1; i < polygon.Length; i++) {
-                if (SegmentsIntersect(polygon[i - 1], polygon[i], o, test)) count++;
+            // Each edge is tested, including the closing edge from the last point back to the
+            // first. A ray through a vertex can be counted twice.
+            for (int i = 0; i < polygon.Length; i++) {
+                if (SegmentsIntersect(polygon[i == 0 ? polygon.Length - 1 : i - 1], polygon[i], o, test)) count++;
             }
 
             // Even-odd rule: an odd number of crossings means the point is inside.

@@ -5,8 +5,8 @@ using ValteNex.Security.Cryptography;
 namespace ValteNex.Security.Cryptography {
     
     /// <summary>
-    /// Writes each UTF-16 code unit as lowercase hex with no padding. For example "A\n" gives
-    /// "41a".
+    /// Writes each UTF-16 code unit as four lowercase hex digits. For example "A\n" gives
+    /// "0041000a".
     /// </summary>
     public class HexStringCrypt : IStringCrypt {
         public string Key {
@@ -20,10 +20,9 @@ namespace ValteNex.Security.Cryptography {
             
             StringBuilder sb = new StringBuilder();
             
-              // Code units of different widths are concatenated without separators, so the output
-              // cannot be split back uniquely.
+              // Every code unit takes four digits, so the output splits back uniquely.
               for(int i=0;i<source.Length;i++)
-                sb.Append(Convert.ToInt32(source[i]).ToString("x"));
+                sb.Append(Convert.ToInt32(source[i]).ToString("x4"));
             
             return sb.ToString();
         }

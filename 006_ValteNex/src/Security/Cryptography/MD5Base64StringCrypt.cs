@@ -16,8 +16,8 @@ namespace ValteNex.Security.Cryptography {
         public string Encrypt(string source) {
             if (source == null) return null;
             MD5StringCrypt md5 = new MD5StringCrypt();
-            Base64StringCrypt base64 = new Base64StringCrypt();
-            return base64.Encrypt(md5.Encrypt(source));
+            // The digest string holds one ISO-8859-1 character per byte, so these are the digest's bytes.
+            return System.Convert.ToBase64String(System.Text.Encoding.GetEncoding(28591).GetBytes(md5.Encrypt(source)));
         }
 
         public string Decrypt(string source) {

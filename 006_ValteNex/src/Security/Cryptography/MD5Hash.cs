@@ -28,11 +28,11 @@ namespace ValteNex.Security.Cryptography {
         }
 
         /// <summary>
-        /// Opens the file read-write with a default share mode. An exception during hashing leaves
-        /// the stream unclosed.
+        /// Opens the file for reading only and lets others read it too. An exception during hashing
+        /// leaves the stream unclosed.
         /// </summary>
         public static string Compute(string url) {
-            FileStream stream = new FileStream(url, FileMode.Open);
+            FileStream stream = new FileStream(url, FileMode.Open, FileAccess.Read, FileShare.Read);
             string result = MD5Hash.Compute(stream);
             stream.Close();
             return result;

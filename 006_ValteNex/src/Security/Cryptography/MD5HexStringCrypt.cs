@@ -3,7 +3,8 @@ using ValteNex.Security.Cryptography;
 namespace ValteNex.Security.Cryptography
 {
     /// <summary>
-    /// MD5 digest followed by the hex encoding. The Key property is ignored.
+    /// MD5 digest of the source's default-code-page bytes as 32 lowercase hex characters. The Key
+    /// property is ignored.
     /// </summary>
     public class MD5HexStringCrypt : IStringCrypt
     {
@@ -16,11 +17,7 @@ namespace ValteNex.Security.Cryptography
         public string Encrypt(string source)
         {
             if (source == null) return null;
-            MD5StringCrypt md5 = new MD5StringCrypt();
-            HexStringCrypt hex = new HexStringCrypt();
-            // The hex step works on characters of the default-code-page string, not on the
-            // digest's bytes.
-            return hex.Encrypt(md5.Encrypt(source));
+            return MD5Hash.Compute(System.Text.Encoding.Default.GetBytes(source));
         }
 
         public string Decrypt(string source)

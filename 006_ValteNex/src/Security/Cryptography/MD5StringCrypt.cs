@@ -3,8 +3,8 @@ using ValteNex.Security.Cryptography;
 
 namespace ValteNex.Security.Cryptography {
     /// <summary>
-    /// The 16-byte MD5 digest is returned as a string decoded with the default code page. It does
-    /// not decode to hex or Base64.
+    /// The 16-byte MD5 digest is returned as a string of 16 characters, one per digest byte
+    /// (ISO-8859-1). It does not decode to hex or Base64.
     /// </summary>
     public class MD5StringCrypt : IStringCrypt {
         public string Key {
@@ -18,9 +18,8 @@ namespace ValteNex.Security.Cryptography {
 
             byte[] bytes = System.Text.Encoding.Default.GetBytes(source);
             byte[] result = provider.ComputeHash(bytes);
-            // Some digest bytes can map to replacement or multi-byte characters, so the byte
-            // values are not preserved.
-            return System.Text.Encoding.Default.GetString(result);
+            // ISO-8859-1 maps every byte to the character of the same code, so no digest byte is lost.
+            return System.Text.Encoding.GetEncoding(28591).GetString(result);
         }
 
         public string Decrypt(string source) {
