@@ -24,16 +24,8 @@ namespace ValteNex{
 			return Extract(s, 0);
 		}
 		public static int Extract(string s, int returnOnFail){
-			string validChars = "0123456789.,+-";
-			string num = "";
-			bool startExtract = false;
-			foreach(char c in s){
-				if(validChars.IndexOf(c) > -1) startExtract = true; else if(startExtract && num.IndexOfAny("0123456789".ToCharArray()) > -1) break;
-				else{ startExtract = false; num = ""; } // Zeichen ohne Ziffer davor, z.B. der Punkt in "Nr. 5", werden verworfen
-				if(startExtract) num += c;
-			}
-			// Dezimal- und Tausendertrennzeichen liest Double.Parse, der ganzzahlige Teil wird zurückgegeben
-			double d = Double.Parse(num, returnOnFail);
+			// Double.Extract findet die Zahl samt Dezimal- und Tausendertrennzeichen, der ganzzahlige Teil wird zurückgegeben
+			double d = Double.Extract(s, returnOnFail);
 			return d >= int.MinValue && d <= int.MaxValue ? (int)d : returnOnFail;
 		}
 
