@@ -4,10 +4,10 @@ using System.Drawing;
 namespace ValteNex.Drawing{
 	public class Point{
 		public static System.Drawing.Point Parse(string s){
-			string[] kay = s.Split(',',';','/');
-			// kay.Length MUST BE 2
-			if(kay.Length < 2) throw new Exception("argument is not a point (like '<x>,<y>' would be)");
-			return new System.Drawing.Point(int.Parse(kay[0]), int.Parse(kay[1]));
+			string[] parts = s.Split(',',';','/');
+			// parts.Length MUST BE 2
+			if(parts.Length < 2) throw new Exception("argument is not a point (like '<x>,<y>' would be)");
+			return new System.Drawing.Point(int.Parse(parts[0]), int.Parse(parts[1]));
 		}
 		public static System.Drawing.Point Parse(string s, System.Drawing.Point returnOnFail){
 			try{

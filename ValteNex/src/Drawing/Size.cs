@@ -4,10 +4,10 @@ using System.Drawing;
 namespace ValteNex.Drawing{
 	public class Size{
 		public static System.Drawing.Size Parse(string s){
-			string[] kay = s.Split('x',',',';','/');
-			// kay.Length MUST BE 2
-			if(kay.Length < 2) throw new Exception("argument is not a size (like '<width>x<height>' would be)");
-			return new System.Drawing.Size(int.Parse(kay[0]), int.Parse(kay[1]));
+			string[] parts = s.Split('x',',',';','/');
+			// parts.Length MUST BE 2
+			if(parts.Length < 2) throw new Exception("argument is not a size (like '<width>x<height>' would be)");
+			return new System.Drawing.Size(int.Parse(parts[0]), int.Parse(parts[1]));
 		}
 		public static System.Drawing.Size Parse(string s, System.Drawing.Size returnOnFail){
 			try{
