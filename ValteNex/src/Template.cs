@@ -23,7 +23,7 @@ namespace ValteNex{
 				if(data != null && data.ContainsKey(nameSplit[0])){
 					tplReader.CurrentValue = Format(data[nameSplit[0]].ToString(), nameSplit[1]);
 				}else{
-					object o = Eval((string)nameSplit[0], nameSplit[1]);
+					object o = Eval(nameSplit[0], nameSplit[1]);
 					if(o != null){
 						tplReader.CurrentValue = Format(o.ToString(), nameSplit[1]);
 					}else if(removeUnsetPlaceholders){
