@@ -73,11 +73,11 @@ namespace ValteNex{
 			}
 			if(eval == null){
 				if(lower.StartsWith("now+")){
-					int sleep = Int.Parse(lower.Substring(4));
-					eval = System.DateTime.Now.AddMinutes(sleep);
+					int minutes = Int.Parse(lower.Substring(4));
+					eval = System.DateTime.Now.AddMinutes(minutes);
 				}else if(lower.StartsWith("now-")){
-					int sleep = Int.Parse(lower.Substring(4));
-					eval = System.DateTime.Now.AddMinutes(sleep*-1);
+					int minutes = Int.Parse(lower.Substring(4));
+					eval = System.DateTime.Now.AddMinutes(minutes*-1);
 				}else if(lower.StartsWith("file(")){
 					string filename = s.Substring(6, s.Length-7).Trim();
 					try{
