@@ -41,18 +41,18 @@ namespace ValteNex.IO{
 		}
 	
 		public int ReadBlock([In, Out] char[] buffer, int index, int count){
-			int num = 0;
-			for(; num < count; num++){
+			int read = 0;
+			for(; read < count; read++){
 				if(offset == lenght){
 					FillBuffer(); 
 					if(!hasMoreData){
 						break;
 					}
 				}
-				buffer[num + index] = this.buffer[offset];
+				buffer[read + index] = this.buffer[offset];
 				offset++;
 			}
-			return num;
+			return read;
 		}
 	
 		public string ReadString(){
