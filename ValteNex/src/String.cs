@@ -31,8 +31,7 @@ namespace ValteNex {
         }
 
         public static IList GetSubStringsFromFile(string url, string[] startWith, string[] endWith) {
-            string l = ValteNex.IO.File.ReadAllText(url);
-            return GetSubStrings(l, startWith, endWith);
+            return GetSubStrings(ValteNex.IO.File.ReadAllText(url), startWith, endWith);
         }
 
         public static IList GetSubStrings(string source, string[] startWith, string[] endWith) {

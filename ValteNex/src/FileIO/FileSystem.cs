@@ -18,8 +18,7 @@ namespace ValteNex.FileIO{
 		/// </summary>
 		/// <returns></returns>
 		public static string GetTempFileName(string extension){
-			string dir = Path.GetTempPath();
-			return GetTempFileName(dir, extension);
+			return GetTempFileName(Path.GetTempPath(), extension);
 		}
 
 		/// <summary>
