@@ -30,8 +30,7 @@ namespace ValteNex.Math {
         public static double PointProduct(Point a, Point b, Point c) {
             Vector vector1 = new Vector(a,b);
             Vector vector2 = new Vector(b,c);
-            double result = vector1.X * vector2.X + vector1.Y * vector2.Y;
-            return result;
+            return vector1.X * vector2.X + vector1.Y * vector2.Y;
         }
 
         /// <summary>
@@ -40,14 +39,12 @@ namespace ValteNex.Math {
         public static double CrossProduct(Point a, Point b, Point c) {
             Vector vector1 = new Vector(a,b);
             Vector vector2 = new Vector(a,c);
-            double result = vector1.X * vector2.Y - vector1.Y * vector2.X;
-            return result;
+            return vector1.X * vector2.Y - vector1.Y * vector2.X;
 
         }
 
         public static double CrossProduct(Vector a, Vector b) {
-            double result = a.X * b.Y - a.Y * b.X;
-            return result;
+            return a.X * b.Y - a.Y * b.X;
 
         }
 
