@@ -211,7 +211,7 @@ namespace ValteNex.Data
 		public void SetValue(string column, out double val)
 		{
 			object source											= GetValue(column);
-			val														= source == null ? (double)0.0 : (double)source;
+			val														= source == null ? 0.0 : (double)source;
 		}
 
 		public double GetDouble(string column)
