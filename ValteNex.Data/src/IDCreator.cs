@@ -90,13 +90,11 @@ namespace ValteNex.Data
 		}
 
 		string GetInsertText() {
-			string text = "INSERT INTO "+table+"("+fields+") VALUES("+values+");";
-			return text;
+			return "INSERT INTO "+table+"("+fields+") VALUES("+values+");";
 		}
 
 		string GetSelectText(string selectColName) {
-			string text = "SELECT "+selectColName+" FROM "+table+" WHERE "+whereText+";";
-			return text;
+			return "SELECT "+selectColName+" FROM "+table+" WHERE "+whereText+";";
 		}
 
 		public long GetId(string idColName) {
@@ -122,8 +120,7 @@ namespace ValteNex.Data
 				if ( !rd.Read() ) throw new Exception("Failed to create/find record");
 				
 				// The ID column may be int or long; see DataReader.SetValue(long).
-				long result										= rd.GetLong(idColName);
-				return result;
+				return rd.GetLong(idColName);
 				}
 			finally {
 				rd.Close();
