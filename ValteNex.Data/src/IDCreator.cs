@@ -63,27 +63,27 @@ namespace ValteNex.Data
 			// The index also counts null fields, so parameter names can have gaps, e.g. @p0 and
 			// @p2.
 			param.ParameterName								= "@p"+paramIndex;
-			string ident, value;
+			string comparison, value;
 			if ( val != null ){
 				param.Value									= val;
-				ident										= " = ";
+				comparison										= " = ";
 				value										= param.ParameterName;
 				cmd.Parameters.Add(param);
 				}
 			else {
 				param.Value									= DBNull.Value;
-				ident										= " IS ";
+				comparison										= " IS ";
 				value										= " NULL";
 				}
 			if ( paramIndex == 0 ) {
 				fields										= name;
 				values										= value;
-				whereText								    = "("+name+ident+value+")";
+				whereText								    = "("+name+comparison+value+")";
 				}
 			else {
 				fields										= fields+","+name;
 				values										= values+","+value;
-				whereText								    = whereText+" AND ("+name+ident+value+")";
+				whereText								    = whereText+" AND ("+name+comparison+value+")";
 				}
 			paramIndex++;	
 			return param;
