@@ -103,13 +103,13 @@ namespace ValteNex.Data
 				cmd.ExecuteNonQuery();
 				}
 			catch( Exception ex ) {
-				string allParamTables						        = "";
+				string message						        = "";
 				foreach ( IDataParameter param in cmd.Parameters ) {
-					allParamTables							        = allParamTables + param.ParameterName + ": " + param.Value + "\r\n";
+					message							        = message + param.ParameterName + ": " + param.Value + "\r\n";
 					}
-				allParamTables								        = allParamTables + GetInsertText()   +"\r\n";
+				message								        = message + GetInsertText()   +"\r\n";
 
-				throw new Exception(allParamTables+"\r\n"+ex.Message);
+				throw new Exception(message+"\r\n"+ex.Message);
 				}
 
 			cmd.CommandText									= GetSelectText(idColName);
