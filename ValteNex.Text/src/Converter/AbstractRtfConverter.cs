@@ -167,7 +167,7 @@ namespace ValteNex.Text.Converter {
 		/// <param name="param">output parameter portion: "1","12" or ""</param>
 		protected virtual void SplitControlWord(string source, out string controlWord, out string param) {
 			string numbers = "0123456789";
-			bool isParam = true;
+			bool isControlWord = true;
 
 			param="";
 			controlWord="";
@@ -176,9 +176,9 @@ namespace ValteNex.Text.Converter {
 			for (int i=0; i<source.Length; i++) {
 				currentChar = source[i];
 
-				if (numbers.IndexOf(currentChar)>-1) isParam = false;
+				if (numbers.IndexOf(currentChar)>-1) isControlWord = false;
 
-				if (isParam) controlWord += currentChar;
+				if (isControlWord) controlWord += currentChar;
 				else param += currentChar;
 			}
 
