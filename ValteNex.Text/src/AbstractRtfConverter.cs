@@ -112,11 +112,9 @@ namespace ValteNex.Text
 			bool isControlWord = true;
 			param = "";
 			controlWord = "";
-			char c;
 
-			foreach (char t in source)
+			foreach (char c in source)
 			{
-				c = t;
 				if (digits.IndexOf(c) > -1) isControlWord = false;
 				if (isControlWord) controlWord += c;
 				else param += c;
