@@ -339,8 +339,7 @@ namespace ValteNex.Text
 			char[] hexCode = new char[2];
 			while (reader.Read(hexCode, 0, 2) > 0)
 			{
-				if (hexCode[0] == '\n' || hexCode[0] == '\r') {}
-				else memInput.WriteByte(System.Convert.ToByte(new string(hexCode), 16));
+				if (hexCode[0] != '\n' && hexCode[0] != '\r') memInput.WriteByte(System.Convert.ToByte(new string(hexCode), 16));
 			}
 			reader.Close();
 			memInput.Seek(0, SeekOrigin.Begin);
