@@ -99,7 +99,7 @@ namespace ValteNex.Text.Converter {
 			paragraphStartAttributes = new TextAttributes();
 			currentTextAttributes.Copy(paragraphStartAttributes);
 			//pass OnTextAttributesChanged for text attribute control words (like font,bold,italic,underlined) to HTML
-			currentTextAttributes.Changed += new TextAttributesChangedEventHandler(OnTextAttributesChanged);;
+			currentTextAttributes.Changed += new TextAttributesChangedEventHandler(OnTextAttributesChanged);
 		}
 
 		#region ToHtml conversion
