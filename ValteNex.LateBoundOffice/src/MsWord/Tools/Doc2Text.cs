@@ -21,14 +21,14 @@ namespace ValteNex.LateBoundOffice.MsWord.Tools
 
             // Application here resolves within the MsWord.Tools namespace, and Quit below ends
             // that shared instance, so each call starts its own application.
-            Application excelApp = Application.Instance;
+            Application wordApp = Application.Instance;
 
             try
             {
                 Document activeDocument = null;
                 try
                 {
-                    activeDocument = excelApp.Documents.Open(fileName);
+                    activeDocument = wordApp.Documents.Open(fileName);
                     activeDocument.SaveAs(tempFileName, WdSaveFormat.wdFormatText);
                     activeDocument.Close();
                 }
@@ -39,15 +39,15 @@ namespace ValteNex.LateBoundOffice.MsWord.Tools
                         activeDocument.Release();
                 }
                 activeDocument = null;
-                excelApp.Quit();
-                excelApp = null;
+                wordApp.Quit();
+                wordApp = null;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
                 Console.WriteLine(e.StackTrace);
-                excelApp.Quit();
-                excelApp = null;
+                wordApp.Quit();
+                wordApp = null;
 
                 throw e;
             }
