@@ -33,7 +33,7 @@ namespace ValteNex.LateBoundOffice.MsWord {
       /// Kept as object so WdUnderline values can be passed through unchanged.
       /// </summary>
       public object Underline {
-         get { return ( object ) GetProperty( "Underline" ); }
+         get { return GetProperty( "Underline" ); }
          set { SetProperty( "Underline", value ); }
       }    
 

@@ -25,8 +25,7 @@ namespace ValteNex.LateBoundOffice.MsWord {
       public object Add( Range range, int numRows, int numCols ) {
          // The COM range object, not the wrapper, must be passed to Word.
          object[] args = new object[] { range .Target , numRows , numCols };
-         object table =  Call( "Add", args );
-         return table;
+         return Call( "Add", args );
       }
 
       #endregion Methods
