@@ -36,10 +36,10 @@ namespace ValteNex.LateBoundOffice.MsExcel
                 for (int i = 1; i <= count; i++)
                 {
                     Workbook workbook = Application.Instance.Workbooks.Item(i);
-                    string name2 = workbook.Name;
+                    string workbookName = workbook.Name;
                     workbook.Release();
                     workbook = null;
-                    if (name2 == name)
+                    if (workbookName == name)
                         throw new Exception("There already exists an open Document with the name '" + fileName + "'");
                 }
             }
@@ -66,10 +66,10 @@ namespace ValteNex.LateBoundOffice.MsExcel
                 for (int i = 1; i <= count; i++)
                 {
                     Workbook workbook = Application.Instance.Workbooks.Item(i);
-                    string name2 = workbook.Name;
+                    string workbookName = workbook.Name;
                     workbook.Release();
                     workbook = null;
-                    if (name2 == name)
+                    if (workbookName == name)
                         throw new Exception("There already exists an open Document with the name '" + fileName + "'");
                 }
             }
