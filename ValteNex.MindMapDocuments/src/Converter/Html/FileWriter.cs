@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Text;
 
@@ -184,8 +183,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 				if (styleFile == null) return "<!-- StyleFile not set -->";
 				
 				string template = "<style type=\"text/css\">{=file({StyleFile})}</style>";
-				string text = Template.Parse(template, myPropertyReader, false);
-				return text;
+				return Template.Parse(template, myPropertyReader, false);
 			}
 		}
 		
@@ -196,8 +194,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 				if (styleFile == null) return "<!-- StyleFile not set -->";
 
 				string template = "<link rel=\"stylesheet\" type=\"text/css\" href=\"{StyleFile}\" />";
-				string text = Template.Parse(template, myPropertyReader, false);
-				return text;
+				return Template.Parse(template, myPropertyReader, false);
 			}
 		}
 		
@@ -220,12 +217,12 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 			{
 				if (node.Name == "template")
 				{
-					if (((Hashtable) node).Contains("name"))
+					if (node.Contains("name"))
 					{
 						string text = node.TextData;
 						ValteNex.Text.HtmlImagePathTranslator.CopyReferencedImages(Path.GetDirectoryName(templateFile), Path.GetDirectoryName(outFile), text);
 						
-						switch(((Hashtable) node)["name"].ToString().ToLower()){
+						switch(node["name"].ToString().ToLower()){
 							case "tplbody": TplBody = text; break;
 							
 							case "tplhead": TplHead = text; break;
@@ -246,7 +243,7 @@ namespace ValteNex.MindMapDocuments.Converter.Html
 							case "tplitemfoot": TplItemFoot = text; break;
 							
 							default:
-								throw new Exception("Unknown Template: " + ((Hashtable) node)["name"].ToString());
+								throw new Exception("Unknown Template: " + node["name"].ToString());
 						}
 					}
 				}
