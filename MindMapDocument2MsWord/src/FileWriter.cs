@@ -36,8 +36,8 @@ namespace MindMapDocument2MsWord
 		public void Write()
 		{
 			//Read document form file
-			ValteNex.MindMapDocuments.Document doc = new ValteNex.MindMapDocuments.Document();
-			doc.Read(inFile);
+			ValteNex.MindMapDocuments.Document document = new ValteNex.MindMapDocuments.Document();
+			document.Read(inFile);
 
 			//get/Ccreate Word application
 			this.word = ValteNex.LateBoundOffice.MsWord.Application.Instance;
@@ -53,7 +53,7 @@ namespace MindMapDocument2MsWord
 
 				//set sytle for index item and write index items
 				this.SetStyle(StyleNameIndexItem, null);
-				this.WriteIndexItems(doc.FirstItem);
+				this.WriteIndexItems(document.FirstItem);
 				//select whole document and create list
 				word.Selection.WholeStory();
 				// Applies the first bullet template to everything typed so far, so the whole outline
@@ -64,7 +64,7 @@ namespace MindMapDocument2MsWord
 				word.Selection.MoveDown(WdUnits.wdLine);
 				word.Selection.TypeParagraph();
 				//Write items
-				this.WriteItems(doc.FirstItem);
+				this.WriteItems(document.FirstItem);
 
 				//Save file
 				this.doc.SaveAs(this.outFile);
