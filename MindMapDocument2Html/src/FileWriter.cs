@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Collections;
 using System.Text;
 
 using ValteNex;
@@ -275,8 +274,7 @@ namespace MindMapDocument2Html
 			tmp = Template.Parse(tmp, itemReader);
 			
 			// paragraphs
-			IList paragraphs = item.Paragraphs;
-			foreach(ItemParagraph paragraph in paragraphs)
+			foreach(ItemParagraph paragraph in item.Paragraphs)
 			{
 				ObjectPropertyReader paragraphReader = new ObjectPropertyReader(paragraph);
 				
