@@ -97,16 +97,16 @@ namespace ValteNex.MindMapDocuments
 
 		public string GetHtml(string paragraphOpenTag, string paragraphCloseTag, string saveImagesToDir)
 		{
-			ValteNex.Text.Rtf2Html x;
+			ValteNex.Text.Rtf2Html converter;
 			if (textType != TextType.RichText) throw new Exception("Conversion to HTML is currently only supportted from Rtf");
 
-			x = new Rtf2Html();
-			if (paragraphOpenTag != null) x.ParagraphOpenTag		= paragraphOpenTag;
-			if (paragraphCloseTag != null) x.ParagraphCloseTag		= paragraphCloseTag;
-			x.ImageBaseDir			= saveImagesToDir;
+			converter = new Rtf2Html();
+			if (paragraphOpenTag != null) converter.ParagraphOpenTag		= paragraphOpenTag;
+			if (paragraphCloseTag != null) converter.ParagraphCloseTag		= paragraphCloseTag;
+			converter.ImageBaseDir			= saveImagesToDir;
 
-			x.Rtf					= this.Text;
-			return x.Html;
+			converter.Rtf					= this.Text;
+			return converter.Html;
 		}
 
 		public void Load(Node loadFrom)
