@@ -112,10 +112,8 @@ namespace ValteNex.Windows.Forms
 			int index = Controls.IndexOf(moveThis);
 			if( index == 0 )
 				return;
-			Control temp = Controls[index];
-			temp.TabIndex += 1;
-			Control temp2 = Controls[index-1];
-			temp2.TabIndex -= 1;
+			Controls[index].TabIndex += 1;
+			Controls[index-1].TabIndex -= 1;
 			Controls.SetChildIndex(moveThis, index-1);
 		}
 		
@@ -124,10 +122,8 @@ namespace ValteNex.Windows.Forms
 			int index = Controls.IndexOf(moveThis);
 			if( index >= Controls.Count-1 )
 				return;
-			Control temp = Controls[index];
-			temp.TabIndex -= 1;
-			Control temp2 = Controls[index+1];
-			temp2.TabIndex += 1;
+			Controls[index].TabIndex -= 1;
+			Controls[index+1].TabIndex += 1;
 			Controls.SetChildIndex(moveThis, index+1);
 		}
 
@@ -136,8 +132,7 @@ namespace ValteNex.Windows.Forms
 			int index = Controls.IndexOf(moveAfterThis) ;
 			for(int i = index-1; i > 0; i--)
 			{
-				Control temp = Controls[i];
-				temp.TabIndex += 1;
+				Controls[i].TabIndex += 1;
 			}
 			moveThis.TabIndex = moveAfterThis.TabIndex + 1;
 			Controls.SetChildIndex(moveThis, index-1);
