@@ -569,12 +569,12 @@ namespace  ValteNex.Windows.Forms
 
 			// Incoming links to the removed control are cleared here; outgoing ones go with the
 			// key removal below.
-			ArrayList parent2s = mappedControls.GetKeys(parent);
+			ArrayList sources = mappedControls.GetKeys(parent);
 
-			foreach(Control child in parent2s)
+			foreach(Control source in sources)
 			{
-				mappedControls.Remove(child, parent);
-				mappingTypes.Remove( GetMappingTypeKey(child, parent) );
+				mappedControls.Remove(source, parent);
+				mappingTypes.Remove( GetMappingTypeKey(source, parent) );
 			}
 
 			mappedControls.Remove(parent);
