@@ -214,7 +214,7 @@ namespace ValteNex.TextEditors
 	public class TextEditor:ValteNex.Windows.Forms.ControlsList, ITextEditor
 	{
 		private object selectedParagraph;
-		ValteNex.Windows.Forms.ImageList paraphTypeImageList=null;
+		ValteNex.Windows.Forms.ImageList paragraphTypeImageList=null;
 		Font defaultFont=null;
 		Font fixedWidthFont=null;
     
@@ -245,8 +245,8 @@ namespace ValteNex.TextEditors
 
 		public ValteNex.Windows.Forms.ImageList ParagraphTypeImageList
 		{
-			get{return paraphTypeImageList;}
-			set{paraphTypeImageList=value;
+			get{return paragraphTypeImageList;}
+			set{paragraphTypeImageList=value;
 					foreach(Control c in this.Controls)
 					if(c is TypeableParagraphEditor)
 						((TypeableParagraphEditor) c).ImageList=value;
@@ -262,7 +262,7 @@ namespace ValteNex.TextEditors
 		{
 			TypeableParagraphEditor paragraph=new TypeableParagraphEditor();
 			paragraph.Editor=this;
-			paragraph.ImageList=paraphTypeImageList;
+			paragraph.ImageList=paragraphTypeImageList;
 			if(addAfterThis!=null)
 				this.Insert(paragraph, (Control) addAfterThis);
 			else
