@@ -124,8 +124,8 @@ namespace ValteNex.Windows.Forms
 
 		private void OnChildDragDrop(object sender, DragEventArgs e)
 		{
-			Control newParent = dragSource;
-			Control oldParent = (Control) (sender);
+			Control source = dragSource;
+			Control destination = (Control) (sender);
 
 			// The reversible line is drawn again to erase it before the drop is handled.
 			if (lastMouseLocation != Point.Empty)
@@ -133,7 +133,7 @@ namespace ValteNex.Windows.Forms
 
 			
 
-			HandleDrop(newParent, oldParent);
+			HandleDrop(source, destination);
 
 			
 
