@@ -73,7 +73,7 @@ namespace ValteNex.Apps.Config {
 			// Looks up the first match again after each removal until none is left. A null or
 			// empty array only removes the existing elements.
 			while (node != null) {
-				((ValteNex.Collections.NestedHashtable<ValteNex.Xml.Node>)node.Parent).RemoveChild(node);
+				node.Parent.RemoveChild(node);
 				node = GetNode(pathOfFirstElement);
 			}
 
@@ -97,7 +97,7 @@ namespace ValteNex.Apps.Config {
 		/// <returns>The node or <c>null</c> if not found.</returns>
 		protected ValteNex.Xml.Node GetNode(string path) {
 			if (this.file == null) return null;
-			return (ValteNex.Xml.Node)this.file.Root.GetElement(path);
+			return this.file.Root.GetElement(path);
 		}
 
 		/// <summary> Creates a node with a given path </summary>
@@ -115,7 +115,7 @@ namespace ValteNex.Apps.Config {
 
 			// skip first element being empty and second being root
 			for (int i = 2; i < pathParts.Length; ++i) {
-				ValteNex.Xml.Node childNode = node.GetChild(pathParts[i]) as ValteNex.Xml.Node;
+				ValteNex.Xml.Node childNode = node.GetChild(pathParts[i]);
 				if (childNode == null) {
 					childNode = new ValteNex.Xml.Node();
 					childNode.Name = pathParts[i];
