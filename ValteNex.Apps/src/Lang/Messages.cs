@@ -190,10 +190,8 @@ namespace ValteNex.Apps.Lang {
 						if (translatedNode.TextData == translated) {
 							ValteNex.Xml.Node origNode = msgNode.GetChild("orgiginal");
 							if (origNode != null) {
-								{
-									if (origNode.TextData != translatedNode.TextData) {
-										return origNode.TextData;
-									}
+								if (origNode.TextData != translatedNode.TextData) {
+									return origNode.TextData;
 								}
 							} else {
 								return translated;
