@@ -192,24 +192,24 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 			doc.FirstItem				= new ValteNex.MindMapDocuments.Item();
 
 			ArrayList rootNodes			= (ArrayList) Roots;
-			ValteNex.MindMapDocuments.Item null2Root			=null;
+			ValteNex.MindMapDocuments.Item currDocRoot			=null;
 			
 			// Each root becomes one top-level document item, chained through Neighbour after the
 			// first.
 			foreach (Control currRootNode in rootNodes)
 			{
-				if(null2Root == null)
+				if(currDocRoot == null)
 				{
-					null2Root	= doc.FirstItem;
+					currDocRoot	= doc.FirstItem;
 				}
 				else
 				{
-					null2Root.Neighbour = new ValteNex.MindMapDocuments.Item();
-					null2Root = null2Root.Neighbour;
+					currDocRoot.Neighbour = new ValteNex.MindMapDocuments.Item();
+					currDocRoot = currDocRoot.Neighbour;
 				}
 
 				TreeNode tn = CreateTree(currRootNode);
-				CreateDocItems(null2Root, tn);
+				CreateDocItems(currDocRoot, tn);
 			}
 			
 			doc.Debug();
