@@ -208,8 +208,7 @@ namespace ValteNex.Apps.MindMapEditor.Controls
 					currDocRoot = currDocRoot.Neighbour;
 				}
 
-				TreeNode tn = CreateTree(currRootNode);
-				CreateDocItems(currDocRoot, tn);
+				CreateDocItems(currDocRoot, CreateTree(currRootNode));
 			}
 			
 			doc.Debug();
